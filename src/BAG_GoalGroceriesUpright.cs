@@ -1,0 +1,39 @@
+using UnityEngine;
+
+
+[AddComponentMenu("BagIt_Goals/Groceries Upright")]
+public class BAG_GoalGroceriesUpright : BAG_Goal {
+	
+	public GroceryType groceryToHaveUpright;
+	public int maxNotUprightGroceries;
+
+	public override bool MedalConditionsMet() {
+		int numNotUprighGroceries = 0;
+		
+		foreach (BAG_Customer customer in Managers.Game.currentShift.customers) {
+			foreach (BagData bagData in customer.customerData.bags) {
+				foreach (GroceryData groceryData in bagData.groceries) {
+					
+					if (groceryToHaveUpright == GroceryType.ALL) {
+						if (groceryData.orientation != Orientation.NONE) {
+							numNotUprighGroceries++;
+						}
+					} else {
+						if (groceryData.groceryType == groceryToHaveUpright) {
+							if (groceryData.orientation != Orientation.NONE) {
+								numNotUprighGroceries++;
+							}
+						}
+					}
+				}
+			}
+		}
+		
+		if (numNotUprighGroceries > maxNotUprightGroceries) return false;		
+		return true;
+	}
+	
+	public override GameObject GetMedalIcon() {
+		return Settings.Gui.uprightMedalPrefab;
+	}
+}
