@@ -362,7 +362,7 @@ public class BAG_MainMenu : MonoBehaviour {
 	void PlayButtonDelegate(ref POINTER_INFO ptr) {
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP) {
 			Managers.Gui.PlayForwardButtonPress();
-			if (BuildSettings.BuildBlitz == GameMode.CLASSIC) {
+			if (BuildSettings.BuildBlitz != HVBuildBlitz.Include) {
 				Managers.Audio.PlaySound((AudioClip) ResourceManager.frontendBundle.RetrieveAsset("sfx_frontend_doorsOpen"));
 				Managers.Game.SetState(GameState.PACK_SELECT);
 			} else {

@@ -94,7 +94,7 @@ public class DeviceManager
 	/// The current callbacks are replaced without being pushed; call Android_Buttons_Save first to
 	/// be able to restore them.
 	/// </summary>
-	public static void Android_Buttons_Set(AndroidButtonEvent pBackCallback, AndroidButtonEvent pSearchCallback, AndroidButtonEvent pMenuCallback)
+	public static void Android_Buttons_Set(AndroidButtonEvent pBackCallback, AndroidButtonEvent pSearchCallback = null, AndroidButtonEvent pMenuCallback = null)
 	{
 		__back = pBackCallback;
 		__search = pSearchCallback;

@@ -10,7 +10,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using SimpleJSON2;
 
 public class GameCenterControl
 {

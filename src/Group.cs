@@ -250,7 +250,7 @@ public class Group
 		// The first matching branch wins, and scoreBonus shows only in the default star mode. The
 		// bonus fields other than scoreBonus default to 1. Example: with scoreBonus 0 on an
 		// Ultimate Bagger level, the text is the label, a line break, then "+1".
-		if (scoreBonus > 0 && Managers.Game.currentShift.scoringRules.starMode == ScoringRules.StarModes.Default) {
+		if (scoreBonus > 0 && Managers.Game.currentShift.scoringRules.starMode == StarMode.SCORE) {
 			vfxText = string.Format("{0}\n+{1}", triggerVFXTextLocalized, scoreBonus);
 		}
 		else if (ultimateBaggerBonus > 0 && Managers.Game.currentShift.levelType == LevelType.UltimateBagger) {

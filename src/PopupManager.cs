@@ -140,125 +140,125 @@ public class PopupManager
 	
 	//-------------------------------------------------------------
 	public static void PopUp_Show_Reward(	RewardType pRewardType, 
-											string pRewardValue, 
-											string pTitle, 
-											GameObject pIcon, 
+											string pStarCount, 
+											string pTitleString, 
+											GameObject pIconPrefab, 
 											Vector3 pIconScale,
-											string pMessage, 
-											string pRightButtonText, 
-											string pLeftButtonText,
-											Action<Popup> pOpenedCallback,
-											Action<Popup> pClosedCallback,
-											Action<Popup> pRightButtonCallback, 
-											Action<Popup> pLeftButtonCallback )
+											string pMessageString, 
+											string pButtonRightString, 
+											string pButtonLeftString,
+											Action<Popup> pShownCallback,
+											Action<Popup> pHiddenCallback,
+											Action<Popup> pCloseCallback, 
+											Action<Popup> pOkayCallback )
 	//-------------------------------------------------------------
 	{
 		PopupData	data = new PopupData();
 		data.popupType = PopupType.Reward;
 		data.rewardType = pRewardType;
-		data.additionalData = pRewardValue;
-		data.title = pTitle;
-		data.graphic = pIcon;
+		data.additionalData = pStarCount;
+		data.title = pTitleString;
+		data.graphic = pIconPrefab;
 		data.graphicScale = pIconScale;
-		data.message = pMessage;
-		data.leftButtonText = pLeftButtonText;
-		data.rightButtonText = pRightButtonText;
-		data.openedCallback = pOpenedCallback;
-		data.closedCallback = pClosedCallback;
-		data.leftButtonCallback = pLeftButtonCallback;
-		data.rightButtonCallback = pRightButtonCallback;
+		data.message = pMessageString;
+		data.leftButtonText = pButtonLeftString;
+		data.rightButtonText = pButtonRightString;
+		data.openedCallback = pShownCallback;
+		data.closedCallback = pHiddenCallback;
+		data.leftButtonCallback = pOkayCallback;
+		data.rightButtonCallback = pCloseCallback;
 		QueuePopup(data);
 	}
 	
 	//-------------------------------------------------------------
 	public static void PopUp_Show_Generic(	string pTitle,  
-											GameObject pIcon,
+											GameObject pIconPrefab,
 											Vector3 pIconScale,
 											Vector3 pIconOffset,
 											string pMessage, 
-											string pRightButtonText, 
-											string pLeftButtonText,
-											AudioClip pAudio,
-											Action<Popup> pOpenedCallback,
-											Action<Popup> pClosedCallback,
-											Action<Popup> pRightButtonCallback, 
-											Action<Popup> pLeftButtonCallback )
+											string pButtonRightString, 
+											string pButtonLeftString,
+											AudioClip pShownSFX = null,
+											Action<Popup> pShownCallback = null,
+											Action<Popup> pHiddenCallback = null,
+											Action<Popup> pCloseCallback = null, 
+											Action<Popup> pOkayCallback = null )
 	//-------------------------------------------------------------
 	{
-		QueuePopup(new PopupData{popupType=PopupType.Generic, audioClip = pAudio, 
-									   title=pTitle, graphic=pIcon, graphicScale=pIconScale, graphicOffset=pIconOffset, 
+		QueuePopup(new PopupData{popupType=PopupType.Generic, audioClip = pShownSFX, 
+									   title=pTitle, graphic=pIconPrefab, graphicScale=pIconScale, graphicOffset=pIconOffset, 
 									   message=pMessage,
-									   leftButtonText = pLeftButtonText, rightButtonText = pRightButtonText, 						   
-									   openedCallback=pOpenedCallback, closedCallback=pClosedCallback, 
-									   leftButtonCallback=pLeftButtonCallback, rightButtonCallback=pRightButtonCallback});
+									   leftButtonText = pButtonLeftString, rightButtonText = pButtonRightString, 						   
+									   openedCallback=pShownCallback, closedCallback=pHiddenCallback, 
+									   leftButtonCallback=pOkayCallback, rightButtonCallback=pCloseCallback});
 	}
 	
 	//-------------------------------------------------------------
 	public static void Popup_Show_IAP_Special(string pTitle,
 											  string pMessage, 
-											  string pLeftButtonText, 
-											  string pRightButtonText,
-											  Action<Popup> pOpenedCallback,
-											  Action<Popup> pClosedCallback,
+											  string pButtonLeftTitle, 
+											  string pButtonRightTitle,
+											  Action<Popup> pShownCallback,
+											  Action<Popup> pHiddenCallback,
 											  Action<Popup> pLeftButtonCallback, 
 											  Action<Popup> pRightButtonCallback,
-											  PopupType type )
+											  PopupType pStyle )
 	//-------------------------------------------------------------
 	{
-		QueuePopup(new PopupData{popupType=type, title = pTitle, message = pMessage, 
-										   leftButtonText = pLeftButtonText, rightButtonText = pRightButtonText, 
-									       openedCallback = pOpenedCallback, closedCallback = pClosedCallback, 
+		QueuePopup(new PopupData{popupType=pStyle, title = pTitle, message = pMessage, 
+										   leftButtonText = pButtonLeftTitle, rightButtonText = pButtonRightTitle, 
+									       openedCallback = pShownCallback, closedCallback = pHiddenCallback, 
 										   leftButtonCallback=pLeftButtonCallback, rightButtonCallback=pRightButtonCallback});
 	}
 
 	//-------------------------------------------------------------
 	public static void Popup_Show_IAP(string pTitle, 
 									  string pMessage, 
-									  string pLeftButtonText, 
-									  string pRightButtonText,
-									  Action<Popup> pOpenedCallback,
-									  Action<Popup> pClosedCallback,
+									  string pButtonLeftTitle, 
+									  string pButtonRightTitle,
+									  Action<Popup> pShownCallback,
+									  Action<Popup> pHiddenCallback,
 									  Action<Popup> pLeftButtonCallback, 
 									  Action<Popup> pRightButtonCallback )
 	//-------------------------------------------------------------
 	{
-		Popup_Show_IAP_Special(pTitle, pMessage, pLeftButtonText, pRightButtonText, pOpenedCallback, pClosedCallback, 
+		Popup_Show_IAP_Special(pTitle, pMessage, pButtonLeftTitle, pButtonRightTitle, pShownCallback, pHiddenCallback, 
 							   pLeftButtonCallback, pRightButtonCallback, PopupType.IAP);
 	}
 
 	//-------------------------------------------------------------
-	public static void Popup_Show_Coin(string pTitle, 
-									   string pMessage, 
-									   string pButtonText,
+	public static void Popup_Show_Coin(string pTitleString, 
+									   string pDescriptionString, 
+									   string pButtonLeftString,
 									   GameObject pIcon,
 									   Vector3 pIconScale,
 									   Vector3 pIconOffset,
-									   Action<Popup> pOpenedCallback, 
-									   Action<Popup> pClosedCallback, 
-									   Action<Popup> pButtonCallback )
+									   Action<Popup> pShownCallback, 
+									   Action<Popup> pHiddenCallback, 
+									   Action<Popup> pOkayCallback )
 	//-------------------------------------------------------------
 	{
 		QueuePopup(new PopupData{popupType=PopupType.Coin, 
-											title=pTitle, message=pMessage, leftButtonText=pButtonText, 
+											title=pTitleString, message=pDescriptionString, leftButtonText=pButtonLeftString, 
 											graphic=pIcon, graphicScale=pIconScale, graphicOffset=pIconOffset,
-											openedCallback = pOpenedCallback, closedCallback = pClosedCallback, leftButtonCallback=pButtonCallback});
+											openedCallback = pShownCallback, closedCallback = pHiddenCallback, leftButtonCallback=pOkayCallback});
 	}
 	
 	//-------------------------------------------------------------
-	public static void Popup_Show_Tutorial(string pTitle, 
-									   string pButtonText,
+	public static void Popup_Show_Tutorial(string pTitleString, 
+									   string pButtonLeftString,
 									   GameObject pIcon,
 									   Vector3 pIconScale,
 									   Vector3 pIconOffset,
-									   Action<Popup> pOpenedCallback, 
-									   Action<Popup> pClosedCallback, 
-									   Action<Popup> pButtonCallback )
+									   Action<Popup> pShownCallback, 
+									   Action<Popup> pHiddenCallback, 
+									   Action<Popup> pOkayCallback )
 	//-------------------------------------------------------------
 	{
 		QueuePopup(new PopupData{popupType=PopupType.Tutorial, 
-											title=pTitle, leftButtonText=pButtonText, 
+											title=pTitleString, leftButtonText=pButtonLeftString, 
 											graphic=pIcon, graphicScale=pIconScale, graphicOffset=pIconOffset,
-											openedCallback = pOpenedCallback, closedCallback = pClosedCallback, leftButtonCallback=pButtonCallback});
+											openedCallback = pShownCallback, closedCallback = pHiddenCallback, leftButtonCallback=pOkayCallback});
 	}
 
 	//-------------------------------------------------------------

@@ -587,7 +587,7 @@ public class Profile
 		return saveData.GetBool(IAP_ADFREE,false);
 	}
 	
-	public void IAP_SawTrialPopup_Set(int index,bool sawIt)
+	public void IAP_SawTrialPopup_Set(int index,bool sawIt = true)
 	{
 		switch(index)
 		{

@@ -56,7 +56,7 @@ public class RatingManager
 
 	//-------------------------------------------------------------
 
-	public static bool Process( bool pStarThreshold, bool pEarnedGoldMedal, bool pUnlockedPack, System.Action<Popup> pClosedCallback )
+	public static bool Process( bool pStarThreshold, bool pEarnedGoldMedal, bool pUnlockedPack, System.Action<Popup> pClosedCallback = null )
 	{
 		bool popup_shown = false;
 		RatingState state = Managers.Profile.Rating_State_Get();

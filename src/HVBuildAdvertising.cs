@@ -1,0 +1,8 @@
+/*
+ * The advertising network a build uses.
+ */
+public enum HVBuildAdvertising
+{
+	Chartboost,
+	MobClix
+}

@@ -1,0 +1,8 @@
+/*
+ * The language edition of a build.
+ */
+public enum HVBuildLanguage
+{
+	Default,
+	Chinese
+}

@@ -1,0 +1,8 @@
+/*
+ * Whether a build uses the platform's social gaming service (leaderboards, achievements).
+ */
+public enum HVBuildSocialGaming
+{
+	PlatformSpecific,
+	Disabled
+}

@@ -1,0 +1,8 @@
+/*
+ * A seasonal theme applied to a build.
+ */
+public enum HVBuildTheming
+{
+	Default,
+	Valentines
+}

@@ -1,0 +1,8 @@
+/*
+ * Whether a build is a publishing build.
+ */
+public enum HVBuildType
+{
+	Default,
+	Publish
+}

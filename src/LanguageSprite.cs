@@ -1,0 +1,6 @@
+/*
+ * An entry of a language file's sprites list, read by XmlSerializer with the rest of the language.
+ */
+public class LanguageSprite
+{
+}

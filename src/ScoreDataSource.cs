@@ -1,0 +1,8 @@
+/*
+ * Where a friend's score came from.
+ */
+public enum ScoreDataSource
+{
+	Facebook,
+	GameCenter
+}
