@@ -520,7 +520,7 @@ public class BAG_Options : MonoBehaviour {
 	{
 		if(ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
 		{
-			if(feedbackBSP.TimeCheck() && feedbackBSP.ResumeCheck()) {
+			if(referralBSP.TimeCheck() && referralBSP.ResumeCheck()) {
 				AnalyticsManager.ButtonEvent_Set(AnalyticsManager.AnalyticsButtonEvent.Recommend);
 				if(BuildSettings.BuildTarget == HVBuildTarget.HumbleBundle)
 				{

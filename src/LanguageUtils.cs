@@ -4,8 +4,11 @@
  */
 public class LanguageUtils
 {
+	/// <summary>
+	/// A file keeps each text on one line and writes a line break as \n.
+	/// </summary>
 	public static string Format_Output(string pText)
 	{
-		return pText;
+		return pText.Replace("\\n", "\n");
 	}
 }

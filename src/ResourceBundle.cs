@@ -1,15 +1,27 @@
 /*
- * One named group of assets (sounds and the like) that ResourceManager keeps: Load readies it and
- * RetrieveAsset returns one of its assets by name.
+ * One named group of assets (sounds and the like) that ResourceManager keeps, over a folder of
+ * Resources: Load readies it and RetrieveAsset returns one of its assets by name, or null.
  */
+using UnityEngine;
+
 public class ResourceBundle
 {
+	string folder;
+
+	public ResourceBundle(string pFolder)
+	{
+		folder = pFolder;
+	}
+
+	/// <summary>
+	/// Nothing to fetch: the folder ships with the game, and each asset loads when retrieved.
+	/// </summary>
 	public void Load()
 	{
 	}
 
-	public UnityEngine.Object RetrieveAsset(string pAssetName)
+	public Object RetrieveAsset(string pAssetName)
 	{
-		return null;
+		return Resources.Load(folder + "/" + pAssetName);
 	}
 }

@@ -1,6 +1,7 @@
 /*
  * Keeps the asset bundles the game retrieves its sounds from: common (popups, lists), frontend,
- * gameplay, and one per shift mode's music (standard, puzzle, rampage). Init creates them.
+ * gameplay, and one per shift mode's music (standard, puzzle, rampage). Init creates them, each
+ * over its folder of Resources.
  */
 public class ResourceManager
 {
@@ -13,11 +14,11 @@ public class ResourceManager
 
 	public static void Init()
 	{
-		commonBundle = new ResourceBundle();
-		frontendBundle = new ResourceBundle();
-		gameplayBundle = new ResourceBundle();
-		standardBundle = new ResourceBundle();
-		puzzleBundle = new ResourceBundle();
-		rampageBundle = new ResourceBundle();
+		commonBundle = new ResourceBundle("Common/SFX");
+		frontendBundle = new ResourceBundle("Frontend/SFX");
+		gameplayBundle = new ResourceBundle("Gameplay/SFX");
+		standardBundle = new ResourceBundle("Gameplay/Music/Standard");
+		puzzleBundle = new ResourceBundle("Gameplay/Music/Puzzle");
+		rampageBundle = new ResourceBundle("Gameplay/Music/Rampage");
 	}
 }

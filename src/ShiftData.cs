@@ -12,6 +12,10 @@ public class ShiftData
 	/// Position in the pack; index / 4 is the shift's row.
 	/// </summary>
 	public int index;
+	/// <summary>
+	/// Resources path of the shift's level prefab.
+	/// </summary>
+	public string levelPrefab;
 	public ShiftPack shiftPack;
 
 	// Unlock requirements
@@ -32,24 +36,36 @@ public class ShiftData
 	public int failedPlaythroughs;
 
 	/// <summary>
-	/// The prefix of the shift's profile keys.
+	/// The prefix of the shift's profile keys: the pack id and the shift's index, e.g. "2_0".
 	/// </summary>
 	public string GetShiftId()
 	{
-		return string.Empty;
+		return shiftPack.id + "_" + index;
 	}
 
+	/// <summary>
+	/// The first shift of a pack is open; a later one once it is saved as unlocked, or once the
+	/// shift before it is completed while the player holds the stars and medals its row asks for.
+	/// </summary>
 	public bool IsUnlocked()
 	{
-		return false;
+		if (index == 0 || Managers.Profile.IsShiftUnlocked(GetShiftId()))
+		{
+			return true;
+		}
+		int row = index / ShiftPack.SHIFTS_PER_ROW;
+		return shiftPack.shifts[index - 1].successfulPlaythroughs > 0
+			&& Managers.Profile.GetTotalStarsEarned() >= shiftPack.rowLockedStars[row]
+			&& Managers.Profile.GetTotalMedalsEarned() >= shiftPack.rowLockedMedals[row];
 	}
 
 	public void SetUnlocked(bool pUnlocked)
 	{
+		Managers.Profile.UnlockShift(GetShiftId(), pUnlocked);
 	}
 
 	public int GetMedals()
 	{
-		return 0;
+		return (earnedSilverMedal ? 1 : 0) + (earnedGoldMedal ? 1 : 0);
 	}
 }

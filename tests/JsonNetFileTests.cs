@@ -13,6 +13,19 @@ public class JsonNetFileTests : World
 	}
 
 	[Fact]
+	public void TheSavedCopyWinsOverTheBundledOne()
+	{
+		BootToMainMenu();
+		System.IO.File.WriteAllText(System.IO.Path.Combine(dataPath, "bag_ads.txt"), "{ \"Level_Ends_Between_Ads\": 2 }");
+
+		JsonNetFile ads = new JsonNetFile("Ads", "bag_ads.txt");
+
+		Assert.Equal(2, ads.GetIntValue("Level_Ends_Between_Ads"));
+		Assert.Equal(10, ads.GetIntValue("Show_Upsell_Interval"));
+		Assert.Equal(2, ads.GetKeyValues("Level_Ends_Between_Ads").Count);
+	}
+
+	[Fact]
 	public void TypedGettersConvertWhatTheyCanAndDefaultTheRest()
 	{
 		JsonNetFile file = new JsonNetFile("TestData/layers");

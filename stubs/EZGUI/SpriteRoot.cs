@@ -1,6 +1,7 @@
 // Stand-in for EZ GUI's SpriteRoot (the UI plug-in is not available here): a sprite's colour, size and visibility; nothing is drawn.
 using UnityEngine;
 
+[RequireComponent(typeof(MeshRenderer))]
 public class SpriteRoot : MonoBehaviour
 {
 	public Color color = Color.white;

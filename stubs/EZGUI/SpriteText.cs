@@ -1,6 +1,7 @@
 // Stand-in for EZ GUI's SpriteText (the UI plug-in is not available here): a text label's text, colour and layout settings; nothing is drawn.
 using UnityEngine;
 
+[RequireComponent(typeof(MeshRenderer))]
 public class SpriteText : MonoBehaviour
 {
 	public enum Anchor_Pos

@@ -96,12 +96,11 @@ namespace UnityEngine
 		/// <summary>Sends OnApplicationPause(paused) to every live script, as the device does on suspend and resume.</summary>
 		public static void Pause(bool paused) { Broadcast("OnApplicationPause", paused); }
 
-		/// <summary>A fresh world: every object dropped without messages, the clock, input and quit flag reset.</summary>
+		/// <summary>A fresh world: every object destroyed (OnDisable, OnDestroy), the clock, input and quit flag reset.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in scene) {
-				go.m_destroyed = true;
-				foreach (Component c in go.components) c.m_destroyed = true;
+			foreach (GameObject go in scene.ToArray()) {
+				if (!go.m_destroyed && go.transform.m_parent == null) DestroyNow(go);
 			}
 			scene.Clear(); behaviours.Clear(); toStart.Clear(); started.Clear(); coroutines.Clear();
 			invokes.Clear(); destroys.Clear(); enabledSent.Clear(); knownActive.Clear(); Errors.Clear();
@@ -109,6 +108,7 @@ namespace UnityEngine
 			quitSent = false;
 			Time.Reset();
 			Input.Reset();
+			Screen.orientation = ScreenOrientation.Portrait;
 			Application.ResetLevels();
 		}
 
