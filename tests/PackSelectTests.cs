@@ -32,14 +32,36 @@ public class PackSelectTests : Screens
 		}
 	}
 
+	/// <summary>Taps the pack and runs until gameplay; true when shift select was passed through.</summary>
+	private static bool PlayPack(int packId)
+	{
+		bool shiftSelect = false;
+		EventManager.OnEventDelegate listener = e => shiftSelect |= (GameState)e.userInfo == GameState.SHIFT_SELECT;
+		EventManager.AddListener(listener, EventKind.EventGameStateChanged);
+		Tap(SwipeTo(packId).tapButton);
+		Assert.True(PlayerLoop.RunUntil(() => Managers.Game.gameState == GameState.GAMEPLAY, 10f));
+		EventManager.RemoveListener(listener, EventKind.EventGameStateChanged);
+		Assert.Equal(packId, Managers.Game.currentShiftPack.id);
+		Assert.Equal(0, Managers.Game.currentShiftPack.currentShiftIndex);
+		return shiftSelect;
+	}
+
 	[Fact]
 	public void TappingAnUnlockedPackOpensItsCurrentShift()
 	{
 		OpenPackSelect();
-		Tap(SwipeTo(1).tapButton);
-		Assert.True(PlayerLoop.RunUntil(() => Managers.Game.gameState == GameState.GAMEPLAY, 10f));
-		Assert.Equal(1, Managers.Game.currentShiftPack.id);
-		Assert.Equal(0, Managers.Game.currentShiftPack.currentShiftIndex);
+		Assert.True(PlayPack(1));
+	}
+
+	[Fact]
+	public void AOneShiftPackLoadsItsShiftAtOnce()
+	{
+		BootToMainMenu();
+		Managers.Game.GetShiftPackFromID(4).SetUnlocked(true);
+		Tap(Menu.playButton);
+		Tap(Menu.classicButton);
+		WaitForState(GameState.PACK_SELECT);
+		Assert.False(PlayPack(4));
 	}
 
 	[Fact]
