@@ -64,6 +64,14 @@ public class ShiftData
 		Managers.Profile.UnlockShift(GetShiftId(), pUnlocked);
 	}
 
+	/// <summary>
+	/// A snapshot of the shift as it is now.
+	/// </summary>
+	public ShiftData Copy()
+	{
+		return (ShiftData)MemberwiseClone();
+	}
+
 	public int GetMedals()
 	{
 		return (earnedSilverMedal ? 1 : 0) + (earnedGoldMedal ? 1 : 0);
