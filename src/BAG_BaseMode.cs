@@ -135,21 +135,13 @@ public abstract class BAG_BaseMode : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The HUD, with the pause button reaching this shift, and the goals shown on it.
+	/// The HUD, with the pause button reaching this shift. The goals show on it once the shift
+	/// starts and the HUD is up.
 	/// </summary>
 	protected virtual void SetupHUD()
 	{
 		BAG_HUD hud = (Instantiate(hudPrefab) as GameObject).GetComponent<BAG_HUD>();
 		hud.__pauseButtonPressed = Pause;
-		starGoal.Show();
-		foreach (BAG_Goal goal in goals)
-		{
-			goal.Show();
-		}
-		foreach (BAG_Goal goal in endConditionGoals)
-		{
-			goal.Show();
-		}
 	}
 
 	protected virtual IEnumerator StartShift()
@@ -234,6 +226,15 @@ public abstract class BAG_BaseMode : MonoBehaviour
 		Managers.Grouping.ResetAllGroupings();
 		AnalyticsManager.Level_Start(shiftData, levelType);
 		yield return StartCoroutine(StartShift());
+		starGoal.Show();
+		foreach (BAG_Goal goal in goals)
+		{
+			goal.Show();
+		}
+		foreach (BAG_Goal goal in endConditionGoals)
+		{
+			goal.Show();
+		}
 		Managers.Game.inputActive = true;
 		StartCoroutine(WatchEndConditions());
 		yield return StartCoroutine(PlayShift());
@@ -250,7 +251,8 @@ public abstract class BAG_BaseMode : MonoBehaviour
 	/// <summary>
 	/// Every frame, each armed end condition is asked whether it is met; one that is met is
 	/// disarmed (re-arming it is the modes' reprieve) and handed to EndConditionMet. Only an
-	/// EndShift_Immediate condition fails the shift.
+	/// EndShift_Immediate condition fails the shift. A nemesis grouping goal holds while its group
+	/// is avoided, so it is met when it stops holding.
 	/// </summary>
 	IEnumerator WatchEndConditions()
 	{
@@ -258,7 +260,12 @@ public abstract class BAG_BaseMode : MonoBehaviour
 		{
 			foreach (BAG_Goal goal in endConditionGoals)
 			{
-				if (goal.inUse && goal.EndConditionsMet())
+				if (shiftEnded)
+				{
+					break;
+				}
+				bool nemesis = goal is BAG_GoalGroupGroceries && ((BAG_GoalGroupGroceries)goal).useNemesisGroup;
+				if (goal.inUse && goal.EndConditionsMet() != nemesis)
 				{
 					goal.inUse = false;
 					if (goal.gameplayResult == GameplayResult.EndShift_Immediate)

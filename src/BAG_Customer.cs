@@ -9,12 +9,24 @@ public class BAG_Customer : MonoBehaviour
 {
 	public CustomerData customerData = new CustomerData();
 	
+	/// <summary>
+	/// The grocery prefabs the customer brings, in the order they go onto the conveyor.
+	/// </summary>
+	public GameObject[] groceries = new GameObject[0];
+	
+	private int nextGrocery;
+	
 	public void BeginCustomer()
 	{
+		nextGrocery = 0;
 	}
 	
+	/// <summary>
+	/// The turn is over: nothing more is handed out.
+	/// </summary>
 	public void EndCustomer()
 	{
+		nextGrocery = groceries.Length;
 	}
 	
 	/// <summary>
@@ -22,11 +34,11 @@ public class BAG_Customer : MonoBehaviour
 	/// </summary>
 	public bool HasGroceries()
 	{
-		return false;
+		return nextGrocery < groceries.Length;
 	}
 	
 	public GameObject GetNextGroceryObject()
 	{
-		return null;
+		return groceries[nextGrocery++];
 	}
 }

@@ -32,8 +32,12 @@ public class BAG_Goal : MonoBehaviour {
 		return null;
 	}
 	
+	/// <summary>
+	/// The fail message in the current language: failMessage is a language key (a text that is no key
+	/// comes back as it is).
+	/// </summary>
 	public virtual string GetFailMessage() {
-		return failMessage;
+		return LanguageManager.String_TryGetValue(failMessage);
 	}
 	
 	#endregion

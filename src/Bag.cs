@@ -433,7 +433,6 @@ public class Bag : MonoBehaviour {
 		
 		foreach(var groceryData in bagData.groceries) {
 			groceryData.owner.Destruct();
-			groceryData.owner = null;
 		}
 		
 		Destroy(this.gameObject);

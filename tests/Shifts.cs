@@ -1,0 +1,67 @@
+// Test helper: plays shifts as the player would, with touches through Input and taps through OnInput.
+using System;
+using UnityEngine;
+using Xunit;
+
+public abstract class Shifts : Screens
+{
+	protected static BAG_BaseMode Shift { get { return Managers.Game.currentShift; } }
+
+	/// <summary>Boots, loads the pack's shift and taps Play on its intro card.</summary>
+	protected static void StartShift(int packId, int shiftIndex)
+	{
+		BootToMainMenu();
+		Managers.Game.currentShiftPack = Managers.Game.GetShiftPackFromID(packId);
+		Managers.Game.LoadShift(shiftIndex);
+		BAG_Intro intro = null;
+		Assert.True(PlayerLoop.RunUntil(() => (intro = (BAG_Intro)UnityEngine.Object.FindObjectOfType(typeof(BAG_Intro))) != null && Managers.Game.inputActive, 10f), "no intro card");
+		Tap(intro.playButton);
+		Assert.True(PlayerLoop.RunUntil(() => Shift.gameplayState == GameplayState.PLACEMENT, 10f), "the shift did not start");
+	}
+
+	/// <summary>The next grocery that is on the belt, waiting for it.</summary>
+	protected static BAG_Grocery NextOnBelt()
+	{
+		BAG_Grocery found = null;
+		Assert.True(PlayerLoop.RunUntil(() => (found = OnBelt()) != null, 20f), "no grocery came");
+		return found;
+	}
+
+	private static BAG_Grocery OnBelt()
+	{
+		foreach (BAG_Grocery g in (BAG_Grocery[])UnityEngine.Object.FindObjectsOfType(typeof(BAG_Grocery))) {
+			if (g.state == GroceryState.CONVEYOR) return g;
+		}
+		return null;
+	}
+
+	private static Vector2 Screen(Vector3 world)
+	{
+		Vector3 s = Camera.main.WorldToScreenPoint(world);
+		return new Vector2(s.x, s.y);
+	}
+
+	private static void Touch(TouchPhase phase, Vector3 world)
+	{
+		Input.SetTouches(new UnityEngine.Touch { fingerId = 0, phase = phase, position = Screen(world) });
+		PlayerLoop.Frame();
+	}
+
+	/// <summary>Drags the grocery so that its shape's lower-left lands on the grid cell, and waits until it rests.</summary>
+	protected static void Bag(BAG_Grocery g, int cellX, int cellY)
+	{
+		Vector3 origin = Shift.grid.transform.position;
+		Vector3 target = origin + new Vector3(cellX + g.groceryData.GetShapeWidth() / 2f, cellY + g.groceryData.GetShapeHeight() / 2f, 0);
+		Touch(TouchPhase.Began, g._transform.position);
+		Touch(TouchPhase.Moved, target);
+		Touch(TouchPhase.Ended, target);
+		Assert.True(PlayerLoop.RunUntil(() => g == null || g.state == GroceryState.BAGGED, 10f), "the grocery did not come to rest");
+	}
+
+	/// <summary>Runs until the results card has shown its buttons.</summary>
+	protected static BAG_Results WaitForResults()
+	{
+		Assert.True(PlayerLoop.RunUntil(() => Shift.resultsPanel != null && Shift.resultsPanel.replayButton.controlIsEnabled, 60f), "no results");
+		return Shift.resultsPanel;
+	}
+}
