@@ -28,11 +28,14 @@ public abstract class World : IDisposable
 
 	private static readonly List<KeyValuePair<FieldInfo, object>> initialStatics = new List<KeyValuePair<FieldInfo, object>>();
 
-	/// <summary>Notes every static field of the game as the process starts, before any test runs.</summary>
+	/// <summary>Notes every static field of the game and the plug-in stand-ins as the process starts, before any test runs.</summary>
 	[ModuleInitializer]
 	internal static void NoteInitialStatics()
 	{
-		foreach (Type t in typeof(Managers).Assembly.GetTypes()) {
+		List<Type> types = new List<Type>(typeof(Managers).Assembly.GetTypes());
+		// The plug-in stand-ins' static state too; the engine's own is reset by PlayerLoop.Reset.
+		types.AddRange(Array.FindAll(typeof(UIButton).Assembly.GetTypes(), t => t.Namespace != "UnityEngine"));
+		foreach (Type t in types) {
 			if (t.IsGenericTypeDefinition || t.Name.Contains("<")) continue;
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 				if (!f.IsLiteral && !f.IsInitOnly) initialStatics.Add(new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null))));
@@ -40,7 +43,7 @@ public abstract class World : IDisposable
 		}
 	}
 
-	/// <summary>The game's static state as a new process has it: each static field set back to its first value (collections as fresh copies).</summary>
+	/// <summary>The static state as a new process has it: each static field set back to its first value (collections as fresh copies).</summary>
 	private static void ResetGameStatics()
 	{
 		foreach (KeyValuePair<FieldInfo, object> kv in initialStatics) kv.Key.SetValue(null, Copy(kv.Value));
