@@ -1,19 +1,33 @@
 /*
  * The frenzy mode's coins: the player's balance, the coin and bonus amounts looked up by key, the
- * purchased doubler, and saving the balance.
+ * purchased doubler, and saving the balance. The amounts come from the Currency table in Resources;
+ * the balance and the doubler are kept in their own save file beside the profile.
  */
 public class CurrencyManager
 {
+	private const string AMOUNTS_PATH = "Currency";
+	private const string SAVE_NAME = "currency";
+	private const string COINS_KEY = "coins";
+	private const string DOUBLER_KEY = "doubler";
+	private const int DOUBLER_FACTOR = 2;
+
+	private static JsonNetFile amounts = null;
+	private static DataFile currencyData = null;
+
 	public static void Init()
 	{
+		amounts = new JsonNetFile(AMOUNTS_PATH);
+		currencyData = new DataFile(SaveUtil.GetInternalDataPath() + "/" + SAVE_NAME + ".txt");
 	}
 
 	public static void Event_LevelLoaded()
 	{
+		SaveCurrencyData();
 	}
 
 	public static void Event_App_Suspend()
 	{
+		SaveCurrencyData();
 	}
 
 	public static void Event_App_Resume()
@@ -22,6 +36,7 @@ public class CurrencyManager
 
 	public static void Event_App_Quit()
 	{
+		SaveCurrencyData();
 	}
 
 	/// <summary>
@@ -29,7 +44,7 @@ public class CurrencyManager
 	/// </summary>
 	public static int GetAmount(string pKey)
 	{
-		return 0;
+		return amounts.GetIntValue(pKey);
 	}
 
 	/// <summary>
@@ -38,14 +53,30 @@ public class CurrencyManager
 	/// </summary>
 	public static int Earn(int pAmount, bool pApplyDoubler)
 	{
-		return 0;
+		int earned = pAmount;
+		if (pApplyDoubler && currencyData.GetBool(DOUBLER_KEY, false))
+		{
+			earned *= DOUBLER_FACTOR;
+		}
+		currencyData.SetInt(COINS_KEY, currencyData.GetInt(COINS_KEY, 0) + earned);
+		return earned;
 	}
 
 	public static void PurchaseDoubler()
 	{
+		currencyData.SetBool(DOUBLER_KEY, true);
+		SaveCurrencyData();
 	}
 
+	/// <summary>
+	/// Writes the balance and the doubler; builds without the frenzy mode never Init, so there is
+	/// nothing to write.
+	/// </summary>
 	public static void SaveCurrencyData()
 	{
+		if (currencyData != null)
+		{
+			currencyData.Flush(false);
+		}
 	}
 }

@@ -61,10 +61,14 @@ public class MoneyManagerStoreKit : IMoneyManager
 
 	public void Purchase(IAPProduct pProduct)
 	{
+		if (PurchaseFailed != null)
+			PurchaseFailed(pProduct);
 	}
 	
 	public void RestorePurchases()
 	{
+		if (PurchasesRestoreFailed != null)
+			PurchasesRestoreFailed();
 	}
 
 	private void MakeProductIdsUnique()
