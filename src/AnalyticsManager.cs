@@ -155,8 +155,8 @@ public class AnalyticsManager
 	private static LevelType levelType;
 	private static System.DateTime levelTimeStart;
 	private static int levelFramesStart					= 0;
-	private static int[] levelTypeCounts				= new int[9];
-	private static float[] levelTypeTimes				= new float[9];
+	private static int[] levelTypeCounts				= new int[10];
+	private static float[] levelTypeTimes				= new float[10];
 	private static int levelStarsStart					= 0;
 	private static int levelScoreStart					= 0;
 	private static int levelMedalsStart					= 0;
@@ -456,6 +456,7 @@ public class AnalyticsManager
 	public static void Init()
 	{
 		state = AnalyticsState.Start;
+		stateTimeStart = System.DateTime.Now;
 		levelID = -1;
 		Session_Start();
 		GameObject analyticsManagerObject = new GameObject("GameAnalyticsManager");
@@ -557,8 +558,8 @@ public class AnalyticsManager
 			sessionStartMedals = -1;
 			levelPackScanned = false;
 
-			levelTypeCounts = new int[9];
-			levelTypeTimes = new float[9];
+			levelTypeCounts = new int[10];
+			levelTypeTimes = new float[10];
 			
 			running = true;
 			
@@ -821,6 +822,7 @@ public class AnalyticsManager
 		parameters.Add(PARAM_HIGHSCORE, levelScoreStart.ToString());
 		parameters.Add(PARAM_STARS, levelStarsStart.ToString());
 		parameters.Add(PARAM_MEDALS, levelMedalsStart.ToString());
+		LogEvent(LABEL_LEVEL_START + LABEL_DELIMETER + Level_MakeName(levelID, levelType), parameters);
 		
 		levelSessionActive = true;
 		levelTypeCounts[(int)levelType]++;
@@ -871,6 +873,7 @@ public class AnalyticsManager
 		{
 			levelFails++;
 			parameters.Add(PARAM_FAILTYPE, FAIL_TYPE_NAMES[(int)pFail]);
+			LogEvent(LABEL_LEVEL_FAIL + LABEL_DELIMETER + Level_MakeName(levelID, levelType), parameters);
 			sessionLastLevelState = AnalyticsLastLevelState.Failure;
 		}
 		

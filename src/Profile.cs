@@ -73,6 +73,8 @@ public class Profile
 	
 	const string PROGRESS_LEVELS_ENDED = "gameLevelsEnded";
 	
+	const string ACHIEVEMENT_PROGRESS = "achievement_";
+	
     DataFile saveData;
 
     public Profile(string profileName)
@@ -339,6 +341,16 @@ public class Profile
 	public void Progress_Levels_Ended_Set(int count)
 	{
 		saveData.SetInt(PROGRESS_LEVELS_ENDED,count);	
+	}
+	
+	public int Achievement_Progress_Get(string pKey)
+	{
+		return saveData.GetInt(ACHIEVEMENT_PROGRESS + pKey, 0);
+	}
+	
+	public void Achievement_Progress_Set(string pKey, int pProgress)
+	{
+		saveData.SetInt(ACHIEVEMENT_PROGRESS + pKey, pProgress);
 	}
 
     public void Settings_SetAudio(bool pAudioOn)
