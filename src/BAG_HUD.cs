@@ -197,7 +197,14 @@ public class BAG_HUD : MonoBehaviour {
 			AnalyticsManager.ButtonEvent_Set(AnalyticsManager.AnalyticsButtonEvent.LevelHUDRestart);
 			restartButton.controlIsEnabled = false;
 			EventManager.FireEvent(new EventBase(EventKind.EventLevelRetry), EventKind.EventLevelRetry);
-			Managers.ChartBoost.OnLeavingGameLevel( Restart );
+			if (BuildSettings.BuildAdvertising == HVBuildAdvertising.Chartboost)
+			{
+				Managers.ChartBoost.OnLeavingGameLevel( Restart );
+			}
+			else
+			{
+				Restart();
+			}
 		}
 	}
 	#region Public Interface

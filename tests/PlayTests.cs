@@ -98,9 +98,12 @@ public class PlayTests : Shifts
 		Assert.Null(GameObject.Find("ResumeButton"));
 	}
 
-	[Fact]
-	public void RestartReloadsTheShift()
+	[Theory]
+	[InlineData(HVBuildAdvertising.Chartboost)]
+	[InlineData(HVBuildAdvertising.MobClix)]
+	public void RestartReloadsTheShift(HVBuildAdvertising advertising)
 	{
+		BuildSettings.BuildAdvertising = advertising;
 		StartShift(1, 0);
 		BAG_BaseMode first = Shift;
 		Bag(NextOnBelt(), 0, 0);
