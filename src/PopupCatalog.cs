@@ -1584,14 +1584,14 @@ public static class PopupCatalog {
 					DeviceManager.Android_Buttons_Restore();
 				}));
 			},
-			pHiddenCallback: delegate(Popup pPopup) {
+			pOkayCallback: delegate(Popup pPopup) {
 				// add callback so view FadesToBlack perfectly. Just like when shutting down from Settings
 				pPopup.__closed = new Action<Popup>(pPopupClosed => {				
 					Managers.Gui.FadeToBlack(new EZAnimation.CompletionDelegate(delegate(EZAnimation anim) {
 						 Managers.triggerShutDown = true;
 					}));
 				});
-			}, pOkayCallback: null, pCloseCallback: delegate(Popup pPopup) {
+			}, pCloseCallback: delegate(Popup pPopup) {
 				DeviceManager.Android_Buttons_Restore();
 			}
 		);

@@ -40,6 +40,7 @@ public class RewardPopup : Popup
 
 	private void Awake()
 	{
+		DontDestroyOnLoad(gameObject);
 		hitMask = 1 << LayerMask.NameToLayer("Overlay");
 		initialRibbonPos = rightRibbon.transform.localPosition;
 	}

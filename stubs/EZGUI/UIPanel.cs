@@ -1,5 +1,6 @@
 // Stand-in for EZ GUI's UIPanel (the UI plug-in is not available here): BringIn shows the panel's object and Dismiss hides it when a short
-// transition ends; the delegates added with AddTempTransitionDelegate fire once, when the next transition ends.
+// transition ends; the delegates added with AddTempTransitionDelegate fire once, when the next transition ends. A panel shrunk to
+// nothing before BringIn (popups, main menu buttons) ends the bring-in at full size, as the game's scale-in transitions do.
 using UnityEngine;
 
 public class UIPanel : UIPanelBase
@@ -68,6 +69,10 @@ public class UIPanel : UIPanelBase
 		if (mode == UIPanelManager.SHOW_MODE.DismissForward)
 		{
 			gameObject.SetActive(false);
+		}
+		else if (transform.localScale == Vector3.zero)
+		{
+			transform.localScale = Vector3.one;
 		}
 		TransitionCompleteDelegate del = tempTransitionDelegates;
 		tempTransitionDelegates = null;
