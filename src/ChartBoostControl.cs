@@ -153,6 +153,7 @@ public class ChartBoostControl : MonoBehaviour {
 					GA.API.Design.NewEvent("TryShowAd:" + levelCompleteCampaign + ":UpsellInstead");
 					PopupCatalog.Popup_AdFree();
 					adShowCount = 0;
+					ContinueWithGame();
 				}
 				else {
 					GA.API.Design.NewEvent("TryShowAd:" + levelCompleteCampaign + ":Success");

@@ -10,11 +10,12 @@ using Xunit;
 
 public class AdTests : World
 {
-	/// <summary>A file store on a free loopback port: answers /BagIt/bag_ads.txt with the text given, counting its answers.</summary>
+	/// <summary>A file store on a free loopback port: once opened, answers /BagIt/bag_ads.txt with the text given, counting its answers.</summary>
 	private sealed class FileStore : IDisposable
 	{
 		public readonly string url;
 		public int answered;
+		public readonly ManualResetEventSlim opened = new ManualResetEventSlim();
 		private readonly HttpListener listener = new HttpListener();
 
 		public FileStore(string adSettings)
@@ -29,6 +30,7 @@ public class AdTests : World
 				try {
 					while (true) {
 						HttpListenerContext context = listener.GetContext();
+						opened.Wait();
 						if (context.Request.Url.AbsolutePath == "/BagIt/bag_ads.txt") {
 							byte[] body = Encoding.UTF8.GetBytes(adSettings);
 							context.Response.OutputStream.Write(body, 0, body.Length);
@@ -72,6 +74,22 @@ public class AdTests : World
 		return ChartBoostAndroid.shown.Count > shown;
 	}
 
+	/// <summary>Boots with the file store answering the ad settings given, and runs until the game has taken them in.</summary>
+	private static void BootFetching(string fetched)
+	{
+		using (FileStore store = new FileStore(fetched)) {
+			PlayerIOManager.gameFSBaseUrl = store.url;
+			Program.Boot();
+			// Both reads of the settings below take in the saved copy before the fetched one replaces it.
+			store.opened.Set();
+			// Chartboost reads its settings on waking and again on the launch's resume; the game
+			// takes in both answers within the half second that follows.
+			Assert.True(RunInRealTimeUntil(() => store.answered == 2, 10f), "the settings were not fetched");
+			RunInRealTimeUntil(() => false, 0.5f);
+		}
+		Settle();
+	}
+
 	[Fact]
 	public void AnInterstitialFollowsEveryNthLevelEndWithNFromTheFetchedSettings()
 	{
@@ -80,16 +98,8 @@ public class AdTests : World
 		string saved = Path.Combine(dataPath, "bag_ads.txt");
 		File.WriteAllText(saved, "{ \"Level_Ends_Before_Ads\": 1, \"Level_Ends_Between_Ads\": 3 }");
 		string fetched = "{ \"Level_Ends_Between_Ads\": 2 }";
-		using (FileStore store = new FileStore(fetched)) {
-			PlayerIOManager.gameFSBaseUrl = store.url;
-			Program.Boot();
-			// Chartboost reads its settings on waking and again on the launch's resume; the game
-			// takes in both answers within the half second that follows.
-			Assert.True(RunInRealTimeUntil(() => store.answered == 2, 10f), "the settings were not fetched");
-			RunInRealTimeUntil(() => false, 0.5f);
-		}
+		BootFetching(fetched);
 		Assert.Equal(fetched, File.ReadAllText(saved));
-		Settle();
 
 		// One level end before any ad (the saved copy), then an ad every second one (the fetched copy over the saved).
 		continued = 0;
@@ -111,5 +121,20 @@ public class AdTests : World
 		continued = 0;
 		for (int i = 0; i < 8; i++) Assert.False(LevelEnd());
 		Assert.Equal(8, continued);
+	}
+
+	[Fact]
+	public void AfterTheUpsellIntervalTheAdFreeOfferReplacesTheAdAndTheGameGoesOn()
+	{
+		BuildSettings.BuildVariant = HVBuildVariant.AdUnlock;
+		BootFetching("{ \"Level_Ends_Between_Ads\": 2, \"Show_Upsell_Interval\": 1 }");
+
+		// The launch's interstitial makes one ad shown, so the first turn for an ad offers ad-free
+		// instead, and the next level end has the ad; either way the game goes on.
+		continued = 0;
+		bool[] ads = { LevelEnd(), LevelEnd(), LevelEnd(), LevelEnd() };
+		Assert.Equal(new[] { false, false, true, false }, ads);
+		Assert.Equal(4, continued);
+		Assert.Equal(1, PopupManager.GetPopupQueueLength());
 	}
 }
