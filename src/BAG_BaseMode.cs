@@ -90,9 +90,7 @@ public abstract class BAG_BaseMode : MonoBehaviour
 		BAG_HUD.instance.Hide();
 
 		gameplayState = GameplayState.Stopped;
-		introPanel = (Instantiate(introPrefab) as GameObject).GetComponent<BAG_Intro>();
-		yield return null;
-		introPanel.Show(starGoal, goals, shiftData.Copy(), OnIntroPlay);
+		yield return StartCoroutine(ShowIntro());
 	}
 
 	#endregion
@@ -142,6 +140,16 @@ public abstract class BAG_BaseMode : MonoBehaviour
 	{
 		BAG_HUD hud = (Instantiate(hudPrefab) as GameObject).GetComponent<BAG_HUD>();
 		hud.__pauseButtonPressed = Pause;
+	}
+
+	/// <summary>
+	/// The intro card; its Play runs the shift.
+	/// </summary>
+	protected virtual IEnumerator ShowIntro()
+	{
+		introPanel = (Instantiate(introPrefab) as GameObject).GetComponent<BAG_Intro>();
+		yield return null;
+		introPanel.Show(starGoal, goals, shiftData.Copy(), OnIntroPlay);
 	}
 
 	protected virtual IEnumerator StartShift()
@@ -216,7 +224,7 @@ public abstract class BAG_BaseMode : MonoBehaviour
 
 	#region Shift
 
-	void OnIntroPlay()
+	protected void OnIntroPlay()
 	{
 		StartCoroutine(RunShift());
 	}
