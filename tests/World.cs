@@ -47,6 +47,8 @@ public abstract class World : IDisposable
 	private static void ResetGameStatics()
 	{
 		foreach (KeyValuePair<FieldInfo, object> kv in initialStatics) kv.Key.SetValue(null, Copy(kv.Value));
+		// The Facebook stand-in keeps its session on its one instance.
+		Prime31.Facebook.instance = new Prime31.Facebook();
 	}
 
 	private static object Copy(object value)
