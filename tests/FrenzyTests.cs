@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -22,6 +23,8 @@ public class FrenzyTests : Shifts
 		OpenFrenzyIntro();
 		Assert.Same(FrenzyMode.inst, Shift);
 		Assert.Same(Intro.leaderboardTransform, FrenzyMode.inst.leaderboard.transform.parent);
+		Tap(Intro.tutorialButton);
+		Assert.Equal(4, PopupManager.GetPopupQueueLength());
 
 		Tap(Intro.nextButton);
 		Assert.True(PlayerLoop.RunUntil(() => Shift.gameplayState == GameplayState.PLACEMENT, 10f), "the round did not start");
@@ -87,6 +90,62 @@ public class FrenzyTests : Shifts
 		Assert.False(Shift.IsShiftFailed());
 		Assert.Equal(-9.5f - 8f, scenery.floorSand.transform.localPosition.y, 2);
 		Assert.True(scenery.goldRain.isPlaying);
+		Assert.Empty(PlayerLoop.Errors);
+	}
+
+	private static FrenzyLeaderboardEntry[] Rows()
+	{
+		return System.Array.FindAll(FrenzyMode.inst.leaderboard.leaderboardScrollList.GetComponentsInChildren<FrenzyLeaderboardEntry>(true), e => e.GetFriend() != null);
+	}
+
+	private static string[] Names()
+	{
+		return System.Array.ConvertAll(Rows(), e => e.GetFriend().name);
+	}
+
+	[Fact]
+	public void TheLeaderboardListsFacebookFriendsByScoreResortsOnANewScoreAndPaysTheResetRewardByRank()
+	{
+		Prime31.Facebook.friends.Add(new Dictionary<string, object> { { "id", "101" }, { "name", "Ann" }, { "installed", true } });
+		Prime31.Facebook.friends.Add(new Dictionary<string, object> { { "id", "102" }, { "name", "Bob" }, { "installed", true } });
+		Prime31.Facebook.friends.Add(new Dictionary<string, object> { { "id", "103" }, { "name", "Cy" }, { "installed", false } });
+		// Their scores in this game.
+		Prime31.Facebook.appId = FacebookControl.FACEBOOK_APP_ID;
+		Prime31.Facebook.scores["101"] = 1000000;
+		Prime31.Facebook.scores["102"] = 2;
+		OpenFrenzyIntro();
+
+		// Logged out: the login panel over the made-up players.
+		UIButton3D login = System.Array.Find(FrenzyMode.inst.leaderboard.GetComponentsInChildren<UIButton3D>(true), b => b.name == "FBLoginButton");
+		Assert.True(login.gameObject.activeInHierarchy);
+		Assert.All(Rows(), e => Assert.True(e.GetFriend().isFake));
+
+		// Logged in: the player among the friends by score (a first login posts 1), then those to invite.
+		Tap(login);
+		Settle(1f);
+		Assert.False(login.gameObject.activeInHierarchy);
+		Assert.Equal(new[] { "Ann", "Bob", Prime31.Facebook.userName, "Cy" }, Names());
+		Tap(Rows()[3].inviteButton);
+		Assert.Equal("103", Prime31.FacebookAndroid.dialogs[0].parameters["to"]);
+
+		// A round's score passes Bob's.
+		Tap(Intro.nextButton);
+		Assert.True(PlayerLoop.RunUntil(() => Shift.gameplayState == GameplayState.PLACEMENT, 10f), "the round did not start");
+		BAG_Grocery g = NextOnBelt();
+		Bag(g, 0, 0);
+		BAG_Results results = WaitForResults();
+		Assert.True(Shift.starGoal.goalValue > 2);
+		Assert.Equal(new[] { "Ann", Prime31.Facebook.userName, "Bob", "Cy" }, Names());
+
+		// Facebook resets its scores; the next intro, with Facebook still the chosen board, pays the rank's reward for each active player.
+		Prime31.Facebook.scores.Clear();
+		int coins = Coins();
+		Tap(results.replayButton);
+		Assert.True(PlayerLoop.RunUntil(() => Intro != null && Intro.gameObject.activeSelf && Managers.Game.inputActive, 10f), "no frenzy intro");
+		Settle(1f);
+		Assert.Equal(1, Managers.Profile.ActiveLeaderboardType_Get());
+		Assert.Equal(coins + CurrencyManager.GetAmount("Facebook_Leaderboard_#2") * 3, Coins());
+		Assert.Equal(1, PopupManager.GetPopupQueueLength());
 		Assert.Empty(PlayerLoop.Errors);
 	}
 }
