@@ -1,43 +1,34 @@
 // Stand-in for EZ GUI's AnimatePosition (the UI plug-in is not available here): moves an object's localPosition (By adds).
 using UnityEngine;
 
-public class AnimatePosition : EZAnimation
+public class AnimatePosition : EZValueAnimation<Vector3>
 {
 	private Transform subject;
-	private Vector3 amount;
-	private bool fromGiven;
-	private Vector3 start;
-	private Vector3 end;
 
 	public static AnimatePosition Do(GameObject sub, ANIM_MODE mode, Vector3 dest, Interpolator interp, float duration, float delay = 0f, CompletionDelegate startDel = null, CompletionDelegate del = null)
 	{
 		AnimatePosition anim = new AnimatePosition();
 		anim.subject = sub.transform;
-		anim.amount = dest;
-		anim.Run(sub, mode, interp, duration, delay, startDel, del);
+		anim.Run(sub, mode, dest, interp, duration, delay, startDel, del);
 		return anim;
 	}
 
-	// With both ends given, the animation goes from start to dest whatever the mode.
 	public static AnimatePosition Do(GameObject sub, ANIM_MODE mode, Vector3 start, Vector3 dest, Interpolator interp, float duration, float delay = 0f, CompletionDelegate startDel = null, CompletionDelegate del = null)
 	{
 		AnimatePosition anim = new AnimatePosition();
 		anim.subject = sub.transform;
-		anim.fromGiven = true;
-		anim.start = start;
-		anim.end = dest;
-		anim.Run(sub, mode, interp, duration, delay, startDel, del);
+		anim.Run(sub, mode, start, dest, interp, duration, delay, startDel, del);
 		return anim;
 	}
 
-	protected override void Begin()
+	protected override Vector3 Current
 	{
-		if (fromGiven)
-		{
-			return;
-		}
-		start = subject.localPosition;
-		end = mode == ANIM_MODE.By ? start + amount : amount;
+		get { return subject.localPosition; }
+	}
+
+	protected override Vector3 By(Vector3 from, Vector3 amount)
+	{
+		return from + amount;
 	}
 
 	protected override void Apply(float t)
