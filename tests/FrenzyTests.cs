@@ -10,9 +10,13 @@ public class FrenzyTests : Shifts
 	/// <summary>Challenge from the main menu, running until the frenzy intro takes input.</summary>
 	private static void OpenFrenzyIntro()
 	{
-		BootToMainMenu();
 		Tap(Menu.playButton);
 		Tap(Menu.challengeButton);
+		WaitForFrenzyIntro();
+	}
+
+	private static void WaitForFrenzyIntro()
+	{
 		Assert.True(PlayerLoop.RunUntil(() => Intro != null && Intro.gameObject.activeSelf && Managers.Game.inputActive, 10f), "no frenzy intro");
 		PlayerLoop.Frame();
 	}
@@ -20,6 +24,7 @@ public class FrenzyTests : Shifts
 	[Fact]
 	public void ChallengeShowsTheFrenzyIntroWithItsLeaderboardWhoseNextStartsTheRoundAndBackLeaves()
 	{
+		BootToMainMenu();
 		OpenFrenzyIntro();
 		Assert.Same(FrenzyMode.inst, Shift);
 		Assert.Same(Intro.leaderboardTransform, FrenzyMode.inst.leaderboard.transform.parent);
@@ -31,10 +36,7 @@ public class FrenzyTests : Shifts
 		Assert.False(Intro != null && Intro.gameObject.activeSelf);
 
 		Restart();
-		Tap(Menu.playButton);
-		Tap(Menu.challengeButton);
-		Assert.True(PlayerLoop.RunUntil(() => Intro != null && Managers.Game.inputActive, 10f), "no frenzy intro");
-		PlayerLoop.Frame();
+		OpenFrenzyIntro();
 		Tap(Intro.backButton);
 		Screens.WaitForState(GameState.MAIN_MENU);
 		Assert.Null(FrenzyMode.inst);
@@ -58,6 +60,7 @@ public class FrenzyTests : Shifts
 	[Fact]
 	public void ARoundBagsGroceriesPaysItsPickupsAndEndsOnItsTimeLimitWithTheSceneryAtTheResults()
 	{
+		BootToMainMenu();
 		OpenFrenzyIntro();
 		FrenzyEnvironment scenery = (FrenzyEnvironment)Object.FindObjectOfType(typeof(FrenzyEnvironment));
 		Assert.Equal(20f, scenery.floorSand.transform.localPosition.x);
@@ -113,6 +116,7 @@ public class FrenzyTests : Shifts
 		Prime31.Facebook.appId = FacebookControl.FACEBOOK_APP_ID;
 		Prime31.Facebook.scores["101"] = 1000000;
 		Prime31.Facebook.scores["102"] = 2;
+		BootToMainMenu();
 		OpenFrenzyIntro();
 
 		// Logged out: the login panel over the made-up players.
@@ -141,7 +145,7 @@ public class FrenzyTests : Shifts
 		Prime31.Facebook.scores.Clear();
 		int coins = Coins();
 		Tap(results.replayButton);
-		Assert.True(PlayerLoop.RunUntil(() => Intro != null && Intro.gameObject.activeSelf && Managers.Game.inputActive, 10f), "no frenzy intro");
+		WaitForFrenzyIntro();
 		Settle(1f);
 		Assert.Equal(1, Managers.Profile.ActiveLeaderboardType_Get());
 		Assert.Equal(coins + CurrencyManager.GetAmount("Facebook_Leaderboard_#2") * 3, Coins());
