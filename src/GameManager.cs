@@ -6,9 +6,8 @@
  * with the state that was left.
  *
  * Unity would load a scene for the frontend and one for gameplay. Here each state loads its level
- * and places its view: the frontend prefab, or the current shift's level prefab. There is no shift
- * select screen, so SHIFT_SELECT opens the current pack's current shift; credits and achievements
- * return to the main menu.
+ * and places its view: the frontend prefab, or the current shift's level prefab. Achievements show
+ * the social dashboard and return to the main menu.
  */
 using System;
 using System.Collections;
@@ -38,6 +37,8 @@ public class GameManager : MonoBehaviour
 	GameObject frontend;
 	BAG_MainMenu mainMenu;
 	BAG_PackSelect packSelect;
+	BAG_ShiftSelect shiftSelect;
+	BAG_Credits credits;
 	bool transitioning;
 
 	void Start()
@@ -80,20 +81,25 @@ public class GameManager : MonoBehaviour
 		{
 			yield return StartCoroutine(packSelect.Exit(pNewState));
 		}
+		else if (fromState == GameState.SHIFT_SELECT && shiftSelect != null)
+		{
+			yield return StartCoroutine(shiftSelect.Exit(pNewState));
+		}
 
 		EnterState(pNewState);
 		if (pNewState == GameState.ACHIEVEMENTS)
 		{
 			SocialGamingManager.Achievements_Show();
-		}
-		if (pNewState == GameState.CREDITS || pNewState == GameState.ACHIEVEMENTS)
-		{
 			fromState = pNewState;
 			pNewState = GameState.MAIN_MENU;
 			EnterState(pNewState);
 		}
 
-		if (pNewState == GameState.MAIN_MENU || pNewState == GameState.PACK_SELECT)
+		if (pNewState == GameState.GAMEPLAY)
+		{
+			LoadCurrentShift();
+		}
+		else
 		{
 			if (frontend == null)
 			{
@@ -101,6 +107,8 @@ public class GameManager : MonoBehaviour
 				frontend = Instantiate(Resources.Load(FRONTEND_PREFAB)) as GameObject;
 				mainMenu = frontend.GetComponentInChildren<BAG_MainMenu>();
 				packSelect = frontend.GetComponentInChildren<BAG_PackSelect>();
+				shiftSelect = frontend.GetComponentInChildren<BAG_ShiftSelect>();
+				credits = frontend.GetComponentInChildren<BAG_Credits>();
 				// The screens' Start runs before they are entered.
 				yield return null;
 			}
@@ -108,18 +116,18 @@ public class GameManager : MonoBehaviour
 			{
 				yield return StartCoroutine(mainMenu.Enter(fromState));
 			}
-			else
+			else if (pNewState == GameState.PACK_SELECT)
 			{
 				yield return StartCoroutine(packSelect.Enter(fromState));
 			}
-		}
-		else if (pNewState == GameState.SHIFT_SELECT || pNewState == GameState.GAMEPLAY)
-		{
-			if (pNewState == GameState.SHIFT_SELECT)
+			else if (pNewState == GameState.SHIFT_SELECT)
 			{
-				EnterState(GameState.GAMEPLAY);
+				yield return StartCoroutine(shiftSelect.Enter(fromState));
 			}
-			LoadCurrentShift();
+			else
+			{
+				yield return StartCoroutine(credits.Enter(fromState));
+			}
 		}
 
 		transitioning = false;

@@ -4,4 +4,6 @@
 public class MenuPanels
 {
 	public const int MainPanel = 0;
+	public const int CreditsPanel = 1;
+	public const int ShiftSelectPanel = 2;
 }

@@ -38,18 +38,21 @@ public class MainMenuTests : Screens
 	}
 
 	[Fact]
-	public void InfoShowsTheCreditsAndComesBack()
+	public void InfoShowsTheCreditsAndBackComesBack()
 	{
 		BootToMainMenu();
-		PlayerLoop.Frame();
-		GameState seen = GameState.NONE;
-		EventManager.OnEventDelegate listener = e => { if ((GameState)e.userInfo == GameState.CREDITS) seen = GameState.CREDITS; };
-		EventManager.AddListener(listener, EventKind.EventGameStateChanged);
 		Tap(Menu.infoButton);
+		WaitForState(GameState.CREDITS);
+		Assert.True(Credits.backButton.gameObject.activeInHierarchy);
+		Assert.False(Menu.playButton.gameObject.activeInHierarchy);
+		Input.PressKey(KeyCode.Escape);
 		WaitForState(GameState.MAIN_MENU);
-		EventManager.RemoveListener(listener, EventKind.EventGameStateChanged);
 
-		Assert.Equal(GameState.CREDITS, seen);
+		Tap(Menu.infoButton);
+		WaitForState(GameState.CREDITS);
+		Tap(Credits.backButton);
+		WaitForState(GameState.MAIN_MENU);
+		Assert.True(Menu.playButton.gameObject.activeInHierarchy);
 	}
 
 	[Fact]

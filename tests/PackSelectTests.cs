@@ -47,10 +47,51 @@ public class PackSelectTests : Screens
 	}
 
 	[Fact]
-	public void TappingAnUnlockedPackOpensItsCurrentShift()
+	public void APackOfSeveralShiftsOpensItsShiftSelectWhereOnlyAnUnlockedShiftLoads()
+	{
+		BootToMainMenu();
+		ShiftData first = Managers.Game.shiftPacks[0].shifts[0];
+		first.starsEarned = 2;
+		first.earnedGoldMedal = true;
+		first.successfulPlaythroughs = 1;
+		Managers.Profile.SaveShiftData(first);
+		Tap(Menu.playButton);
+		Tap(Menu.classicButton);
+		WaitForState(GameState.PACK_SELECT);
+		Tap(SwipeTo(1).tapButton);
+		WaitForState(GameState.SHIFT_SELECT);
+
+		Assert.Equal(5, ShiftSelect.shiftParent.childCount);
+		Transform played = ShiftButton(0);
+		Assert.Equal("1", played.Find("Number").GetComponent<SpriteText>().Text);
+		Assert.False(played.Find("Stars/Star2").GetComponent<Sprite>().IsHidden());
+		Assert.True(played.Find("Stars/Star3").GetComponent<Sprite>().IsHidden());
+		Assert.False(played.Find("Medals/Gold").GetComponent<PackedSprite>().IsHidden());
+		Assert.True(played.Find("Medals/Silver").GetComponent<PackedSprite>().IsHidden());
+		Assert.False(ShiftButton(1).Find("Lock").gameObject.activeSelf);
+		// The second row asks for 6 stars
+		Transform locked = ShiftButton(4);
+		Assert.True(locked.position.y < played.position.y);
+		Assert.True(locked.Find("Lock").gameObject.activeSelf);
+		Assert.Equal("4", locked.Find("Lock/Count").GetComponent<SpriteText>().Text);
+		Assert.True(locked.Find("Lock/MedalIcon").GetComponent<PackedSprite>().IsHidden());
+
+		Tap(locked.GetComponent<UIButton3D>());
+		PlayerLoop.RunFor(1f);
+		Assert.Equal(GameState.SHIFT_SELECT, Managers.Game.gameState);
+
+		Tap(ShiftButton(1).GetComponent<UIButton3D>());
+		Assert.True(PlayerLoop.RunUntil(() => Managers.Game.currentShift != null && Managers.Game.currentShift.shiftData.index == 1, 10f));
+	}
+
+	[Fact]
+	public void ShiftSelectBackReturnsToPackSelect()
 	{
 		OpenPackSelect();
-		Assert.True(PlayPack(1));
+		Tap(SwipeTo(1).tapButton);
+		WaitForState(GameState.SHIFT_SELECT);
+		Tap(ShiftSelect.backButton);
+		WaitForState(GameState.PACK_SELECT);
 	}
 
 	[Fact]

@@ -132,15 +132,13 @@ public class PlayTests : Shifts
 	}
 
 	[Fact]
-	public void LevelSelectFromAStandardShiftReopensShiftSelect()
+	public void LevelSelectFromAStandardShiftOpensTheShiftSelect()
 	{
 		BAG_Results results = PlayFirstShift();
-		bool shiftSelect = false;
-		EventManager.OnEventDelegate listener = e => shiftSelect |= (GameState)e.userInfo == GameState.SHIFT_SELECT;
-		EventManager.AddListener(listener, EventKind.EventGameStateChanged);
 		Tap(results.levelSelectButton);
-		Assert.True(PlayerLoop.RunUntil(() => shiftSelect, 10f));
-		EventManager.RemoveListener(listener, EventKind.EventGameStateChanged);
+		WaitForState(GameState.SHIFT_SELECT);
+		Assert.Equal(5, ShiftSelect.shiftParent.childCount);
+		Assert.False(ShiftButton(1).Find("Lock").gameObject.activeSelf);
 	}
 
 	[Fact]

@@ -72,7 +72,7 @@ public class PopupTests : Screens
 	}
 
 	[Fact]
-	public void ARewardUnwrapsWhenItsRibbonIsPulledAndTheNextFollowsAcrossALevelLoad()
+	public void ARewardUnwrapsWhenItsRibbonIsPulledAndTheNextFollowsOnTheShiftSelect()
 	{
 		BootToMainMenu();
 		ShiftPack standard = Managers.Game.GetShiftPackFromID(1);
@@ -89,16 +89,16 @@ public class PopupTests : Screens
 		Assert.True(PlayerLoop.RunUntil(() => popup.rewardGO.activeSelf, 3f));
 		Assert.False(popup.congratsGO.activeSelf);
 
-		// Okay opens the row's pack; the pack's reward shows meanwhile and stays through the level load.
+		// Okay opens the row's shift select; the pack's reward shows meanwhile.
 		Tap(popup.leftButton);
-		Assert.True(PlayerLoop.RunUntil(() => Managers.Game.gameState == GameState.GAMEPLAY && Managers.Game.currentShift != null, 10f));
+		WaitForState(GameState.SHIFT_SELECT);
 		Settle(1f);
 		Assert.Same(standard, Managers.Game.currentShiftPack);
 		Assert.Equal(1, PopupManager.GetPopupQueueLength());
 		Assert.True(popup != null && popup.gameObject.activeInHierarchy);
 		Assert.Equal("5", popup.bannerLabel.Text);
 
-		// Its "try it" from a shift goes to the pack select with that pack.
+		// Its "try it" away from pack select goes to the pack select with that pack.
 		Tap(popup.leftButton);
 		WaitForState(GameState.PACK_SELECT);
 		Assert.Same(rampage, Managers.Game.currentShiftPack);

@@ -6,6 +6,8 @@ public abstract class Screens : World
 {
 	protected static BAG_MainMenu Menu { get { return (BAG_MainMenu)Object.FindObjectOfType(typeof(BAG_MainMenu)); } }
 	protected static BAG_PackSelect PackSelect { get { return (BAG_PackSelect)Object.FindObjectOfType(typeof(BAG_PackSelect)); } }
+	protected static BAG_ShiftSelect ShiftSelect { get { return (BAG_ShiftSelect)Object.FindObjectOfType(typeof(BAG_ShiftSelect)); } }
+	protected static BAG_Credits Credits { get { return (BAG_Credits)Object.FindObjectOfType(typeof(BAG_Credits)); } }
 	protected static BAG_Options Options { get { return Menu.optionsScript; } }
 
 	/// <summary>Runs until the state is entered and takes input, then one frame more (the transition's end).</summary>
@@ -34,6 +36,12 @@ public abstract class Screens : World
 			}
 		}
 		return null;
+	}
+
+	/// <summary>The shift select's button for the shift.</summary>
+	protected static Transform ShiftButton(int index)
+	{
+		return ShiftSelect.shiftParent.GetChild(index);
 	}
 
 	/// <summary>A button the options fan made from one of its prefabs.</summary>
