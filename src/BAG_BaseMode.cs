@@ -232,6 +232,7 @@ public abstract class BAG_BaseMode : MonoBehaviour
 	IEnumerator RunShift()
 	{
 		Managers.Grouping.ResetAllGroupings();
+		AnalyticsManager.State_Set(AnalyticsManager.AnalyticsState.Level);
 		AnalyticsManager.Level_Start(shiftData, levelType);
 		yield return StartCoroutine(StartShift());
 		starGoal.Show();
@@ -294,6 +295,10 @@ public abstract class BAG_BaseMode : MonoBehaviour
 	{
 		ShiftData startShiftData = shiftData.Copy();
 		bool success = !IsShiftFailed() && starGoal.GetStarsAchieved() > 0;
+		bool goldMedal = success && goals.Length > 1 && goals[1].MedalConditionsMet();
+		int starsBefore = Managers.Profile.GetTotalStarsEarned();
+		int medalsBefore = Managers.Profile.GetTotalMedalsEarned();
+		List<ShiftPack> lockedPacks = new List<ShiftPack>(System.Array.FindAll(Managers.Game.shiftPacks, p => !p.IsUnlocked()));
 		if (success)
 		{
 			shiftData.starsEarned = Mathf.Max(shiftData.starsEarned, starGoal.GetStarsAchieved());
@@ -310,8 +315,9 @@ public abstract class BAG_BaseMode : MonoBehaviour
 				shiftData.highScore = score;
 			}
 			shiftData.earnedSilverMedal |= goals.Length > 0 && goals[0].MedalConditionsMet();
-			shiftData.earnedGoldMedal |= goals.Length > 1 && goals[1].MedalConditionsMet();
+			shiftData.earnedGoldMedal |= goldMedal;
 			shiftData.successfulPlaythroughs++;
+			IddictionManager.Event_Level_Success();
 		}
 		else
 		{
@@ -333,6 +339,50 @@ public abstract class BAG_BaseMode : MonoBehaviour
 		resultsPanel = (Instantiate(resultsPrefab) as GameObject).GetComponent<BAG_Results>();
 		yield return null;
 		yield return StartCoroutine(resultsPanel.Show(success, startShiftData, shiftData.Copy()));
+		if (success)
+		{
+			IddictionManager.DisplayPromotion();
+		}
+
+		if (!AnnounceUnlocks(lockedPacks, starsBefore, medalsBefore))
+		{
+			RatingManager.Process(success && starGoal.GetStarsAchieved() == 3, goldMedal, false);
+		}
+	}
+
+	/// <summary>
+	/// Shows a reward for each pack, and each row of an open pack's shifts, that the new star and
+	/// medal totals unlocked; false when there was none.
+	/// </summary>
+	static bool AnnounceUnlocks(List<ShiftPack> pLockedPacks, int pStarsBefore, int pMedalsBefore)
+	{
+		int stars = Managers.Profile.GetTotalStarsEarned();
+		int medals = Managers.Profile.GetTotalMedalsEarned();
+		bool announced = false;
+		foreach (ShiftPack pack in Managers.Game.shiftPacks)
+		{
+			if (!pack.IsUnlocked())
+			{
+				continue;
+			}
+			if (pLockedPacks.Contains(pack))
+			{
+				PopupCatalog.Popup_Reward_PackUnlock(pack, pack.medalsToUnlock > 0 ? RewardType.Medals : RewardType.Stars);
+				announced = true;
+				continue;
+			}
+			for (int row = 1; row < pack.rowLockedStars.Length; row++)
+			{
+				int rowStars = pack.rowLockedStars[row];
+				int rowMedals = pack.rowLockedMedals[row];
+				if (stars >= rowStars && medals >= rowMedals && (pStarsBefore < rowStars || pMedalsBefore < rowMedals))
+				{
+					PopupCatalog.Popup_Reward_LevelRowUnlock(pack.shifts[row * ShiftPack.SHIFTS_PER_ROW]);
+					announced = true;
+				}
+			}
+		}
+		return announced;
 	}
 
 	void OnGroceryBrokenCounted(EventBase evt)

@@ -47,6 +47,11 @@ public class CurrencyManager
 		return amounts.GetIntValue(pKey);
 	}
 
+	public static int GetCoins()
+	{
+		return currencyData.GetInt(COINS_KEY, 0);
+	}
+
 	/// <summary>
 	/// Adds coins to the balance and returns the amount added. Purchased coins pass false for
 	/// pApplyDoubler.

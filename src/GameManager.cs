@@ -19,6 +19,11 @@ public class GameManager : MonoBehaviour
 {
 	const string FRONTEND_LEVEL = "Frontend";
 	const string GAMEPLAY_LEVEL = "Gameplay";
+	/// <summary>
+	/// The build's scene list: a scene's build index is its place here. The first scene holds
+	/// Managers, the second the loading screen.
+	/// </summary>
+	static readonly string[] BUILD_SCENES = { "Start", "Loading", FRONTEND_LEVEL, GAMEPLAY_LEVEL };
 	const string FRONTEND_PREFAB = "Frontend/Prefabs/frontend";
 	const string PACK_DATA_PREFAB = "Common/Prefabs/pack_data";
 
@@ -103,7 +108,7 @@ public class GameManager : MonoBehaviour
 		{
 			if (frontend == null)
 			{
-				Application.LoadLevel(FRONTEND_LEVEL);
+				Application.LoadLevel(Array.IndexOf(BUILD_SCENES, FRONTEND_LEVEL));
 				frontend = Instantiate(Resources.Load(FRONTEND_PREFAB)) as GameObject;
 				mainMenu = frontend.GetComponentInChildren<BAG_MainMenu>();
 				packSelect = frontend.GetComponentInChildren<BAG_PackSelect>();
@@ -151,7 +156,7 @@ public class GameManager : MonoBehaviour
 	void LoadCurrentShift()
 	{
 		ShiftData shift = currentShiftPack.shifts[currentShiftPack.currentShiftIndex];
-		Application.LoadLevel(GAMEPLAY_LEVEL);
+		Application.LoadLevel(Array.IndexOf(BUILD_SCENES, GAMEPLAY_LEVEL));
 		frontend = null;
 		currentShift = null;
 		GameObject levelPrefab = Resources.Load(shift.levelPrefab) as GameObject;

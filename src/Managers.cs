@@ -380,6 +380,7 @@ public class Managers: MonoBehaviour
         if (profile.Analytics_BootCount() == 0) {
             profile.Analytics_InstallTime_Set();
         }
+        IddictionManager.Init();
 
 		// Checked on every launch: in AdUnlock builds, owning the game unlock also grants ad-free.
 		if (BuildSettings.BuildVariant == HVBuildVariant.AdUnlock && profile.IAP_GameUnlock_Unlocked_Get()) {

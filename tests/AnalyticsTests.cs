@@ -75,5 +75,9 @@ public class AnalyticsTests : Shifts
 		Assert.Equal("1", Logged("Session : Type Play Count : 00 STD")["Count"]);
 		Assert.Equal("1", Logged("Session : Type Play Count : 09 FOF")["Count"]);
 		Assert.Equal("09 FOF 000", Logged("Session : Last Level : Failure")["ExitLevel"]);
+		// Play is logged in the level state. The session's end counts the shifts loaded after its
+		// start, which waits a second from boot: the second one.
+		Assert.Equal("Main Menu", Logged("State : Enter : Level")["From"]);
+		Assert.Contains(("Session:End", (float?)1f), GA.API.Design.events);
 	}
 }

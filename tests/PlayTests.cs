@@ -7,6 +7,12 @@ public class PlayTests : Shifts
 	private static BAG_Results PlayFirstShift()
 	{
 		StartShift(1, 0);
+		return BagFirstShift();
+	}
+
+	/// <summary>Bags the first shift's groceries for three stars and both medals.</summary>
+	private static BAG_Results BagFirstShift()
+	{
 		Bag(NextOnBelt(), 0, 0);
 		Bag(NextOnBelt(), 2, 0);
 		Bag(NextOnBelt(), 5, 0);
@@ -119,6 +125,58 @@ public class PlayTests : Shifts
 		BAG_Results results = PlayFirstShift();
 		Tap(results.nextButton);
 		Assert.True(PlayerLoop.RunUntil(() => Managers.Game.currentShiftPack.currentShiftIndex == 1 && Shift != null && Shift.shiftData.index == 1, 10f));
+	}
+
+	/// <summary>Saves three stars for each of the standard pack's shifts at those indexes.</summary>
+	private static void SaveThreeStars(params int[] shiftIndexes)
+	{
+		foreach (int i in shiftIndexes) {
+			ShiftData shift = Managers.Game.shiftPacks[0].shifts[i];
+			shift.starsEarned = 3;
+			Managers.Profile.SaveShiftData(shift);
+		}
+	}
+
+	[Fact]
+	public void AWinThatOpensARowAndAPackAnnouncesEach()
+	{
+		StartShift(1, 0);
+		SaveThreeStars(1);
+		BagFirstShift();
+
+		// Six stars open the second row and the rampage pack; two medals the ultimate bagger pack.
+		Assert.True(PlayerLoop.RunUntil(() => PopupManager.GetPopupQueueLength() == 3, 5f));
+		Settle(1f);
+		RewardPopup popup = (RewardPopup)Object.FindObjectOfType(typeof(RewardPopup));
+		Assert.Equal("6", popup.bannerLabel.Text);
+		Assert.Equal(0, Managers.Profile.Rating_ShowCount_Get());
+	}
+
+	[Fact]
+	public void AThreeStarWinThatOpensNothingAsksForARatingOnceItsTimeHasCome()
+	{
+		StartShift(1, 0);
+		foreach (ShiftPack pack in Managers.Game.shiftPacks) pack.SetUnlocked(true);
+		SaveThreeStars(1, 2);
+		Managers.Profile.Analytics_SaveOnQuit(3f * 3600f);
+		BagFirstShift();
+
+		Assert.True(PlayerLoop.RunUntil(() => Object.FindObjectOfType(typeof(GenericPopup)) != null, 5f), "no rating prompt");
+		Assert.Equal(1, PopupManager.GetPopupQueueLength());
+		Assert.Equal(1, Managers.Profile.Rating_ShowCount_Get());
+	}
+
+	[Fact]
+	public void AFreeInstallsFourthWinInASessionShowsThePromotion()
+	{
+		BAG_Results results = PlayFirstShift();
+		for (int i = 0; i < 3; i++) {
+			Assert.True(Managers.Profile.Iddiction_LastDisplayTime_Get().Year <= 2000);
+			Tap(results.replayButton);
+			PlayFromTheIntro();
+			results = BagFirstShift();
+		}
+		Assert.True(Managers.Profile.Iddiction_LastDisplayTime_Get().Year > 2000);
 	}
 
 	[Fact]

@@ -36,7 +36,7 @@ public class ProfileTests : Screens
 		Assert.Contains("settingsGameCenterAttempts=i:4", System.IO.File.ReadAllText(file));
 
 		Managers.Profile.Settings_SetGameCenterAttempts(5);
-		Application.LoadLevel("Frontend");
+		Application.LoadLevel(2);
 		Assert.Contains("settingsGameCenterAttempts=i:5", System.IO.File.ReadAllText(file));
 	}
 

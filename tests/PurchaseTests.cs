@@ -85,6 +85,37 @@ public class PurchaseTests : Shifts
 		Assert.Equal(0, ProfileUnlocks(3));
 	}
 
+	[Fact]
+	public void TheFrenzyCoinShopAddsCoinsOnlyWhenPaidAndTheBalanceShowsThem()
+	{
+		BootToMainMenu();
+		Managers.Game.frenzyPack.shifts[0].successfulPlaythroughs = 1;
+		Tap(Menu.playButton);
+		Tap(Menu.challengeButton);
+		Assert.True(PlayerLoop.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(CurrencyDisplay)) != null && Managers.Game.inputActive, 10f), "no frenzy intro");
+		PlayerLoop.Frame();
+		SpriteText balance = ((CurrencyDisplay)UnityEngine.Object.FindObjectOfType(typeof(CurrencyDisplay))).coinsLabel;
+		Assert.Equal("0", balance.Text);
+		// The menu key opens the coin shop once the frenzy has been played.
+		Input.PressKey(KeyCode.Menu);
+		PlayerLoop.Frame();
+		FrenzyUpsell shop = FrenzyMode.inst.frenzyUpsell;
+		Assert.True(shop.gameObject.activeSelf);
+
+		Tap(shop.buyButtons[0]);
+		PlayerLoop.Frame();
+		Assert.Equal("0", balance.Text);
+		Assert.Equal(1, PopupManager.GetPopupQueueLength());
+
+		// Coins are consumed once paid.
+		PaidByTheStore(() => Tap(shop.buyButtons[0]), "bagit_iap_currency_tier1_managed");
+		RaiseGoogle("consumePurchaseSucceededEvent", new GooglePurchase { productId = "bagit_iap_currency_tier1_managed" });
+		PlayerLoop.Frame();
+		Assert.Equal("1000", balance.Text);
+		// The error and, behind it, the coins bought.
+		Assert.Equal(2, PopupManager.GetPopupQueueLength());
+	}
+
 	[Theory]
 	[InlineData(HVBuildTarget.Amazon, RuntimePlatform.LinuxPlayer, 0)]
 	[InlineData(HVBuildTarget.SkyNet, RuntimePlatform.LinuxPlayer, 1)]
@@ -242,11 +273,10 @@ public class PurchaseTests : Shifts
 	}
 
 	[Fact]
-	public void APaidInstallNeverSeesThePromotion()
+	public void AnInstallWithLaunchesFromBeforeThePromotionIsPaidAndNeverSeesIt()
 	{
+		File.WriteAllText(Path.Combine(dataPath, "profile0.txt"), "analyticsLaunchCount=i:1\n");
 		BootToMainMenu();
-		Restart();
-		IddictionManager.Init();
 		for (int i = 0; i < 4; i++) IddictionManager.Event_Level_Success();
 		IddictionManager.DisplayPromotion();
 		Assert.Equal(1900, Managers.Profile.Iddiction_LastDisplayTime_Get().Year);

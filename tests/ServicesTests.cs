@@ -38,8 +38,10 @@ public class ServicesTests : World
 	public void ASkyNetBuildHasTheSdkControllerUntilItQuits()
 	{
 		BuildSettings.BuildTarget = HVBuildTarget.SkyNet;
+		SkyNet.enabled = true;
 		BootToMainMenu();
 		Assert.NotNull(SkyNetSDKController.SharedInstance());
+		Assert.Empty(PlayerLoop.Errors);
 
 		Application.Quit();
 		PlayerLoop.RunFrames(0);

@@ -13,6 +13,12 @@ public abstract class Shifts : Screens
 		BootToMainMenu();
 		Managers.Game.currentShiftPack = Managers.Game.GetShiftPackFromID(packId);
 		Managers.Game.LoadShift(shiftIndex);
+		PlayFromTheIntro();
+	}
+
+	/// <summary>Taps the intro card's play once it shows, and runs until the shift starts.</summary>
+	protected static void PlayFromTheIntro()
+	{
 		BAG_Intro intro = null;
 		Assert.True(PlayerLoop.RunUntil(() => (intro = (BAG_Intro)UnityEngine.Object.FindObjectOfType(typeof(BAG_Intro))) != null && Managers.Game.inputActive, 10f), "no intro card");
 		Tap(intro.playButton);

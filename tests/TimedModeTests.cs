@@ -47,16 +47,30 @@ public class TimedModeTests : Shifts
 	}
 
 	[Fact]
-	public void APowerSurgeShiftRunsAgainstItsTimeLimit()
+	public void APowerSurgeGroupingAddsSecondsAndTheShiftCountsItsGroceriesAgainstItsTimeLimit()
 	{
 		StartShift(6, 0);
 		Bag(NextOnBelt(), 0, 0);
-		Bag(NextOnBelt(), 1, 0);
+		BAG_Grocery second = NextOnBelt();
+		float before = Timer.GetTime();
+		Bag(second, 1, 0);
+		PlayerLoop.RunFor(1.5f);
+		Assert.True(Timer.GetTime() > before);
 		WaitForResults();
 
 		Assert.True(Timer.GetTime() <= 0f);
 		Assert.Null(Shift.failureCondition);
 		Assert.Equal(LevelType.PowerSurge, Shift.levelType);
-		Assert.True(Shift.starGoal.goalValue >= 20f);
+		Assert.Equal(2f, Shift.starGoal.goalValue);
+	}
+
+	[Fact]
+	public void AnUltimateBaggerGroupingPaysItsOwnBonus()
+	{
+		StartShift(4, 0);
+		Bag(NextOnBelt(), 0, 0);
+		Bag(NextOnBelt(), 1, 0);
+		PlayerLoop.RunFor(1f);
+		Assert.Equal(1f, Shift.starGoal.goalValue);
 	}
 }

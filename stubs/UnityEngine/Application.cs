@@ -32,31 +32,10 @@ namespace UnityEngine
 			set { m_persistentDataPath = value; }
 		}
 
-		private static readonly List<string> levels = new List<string>();
-
-		public static int loadedLevel { get; private set; }
-		public static string loadedLevelName { get; private set; }
-
-		/// <summary>Engine scenes are not written: loading one destroys the roots not kept and sends OnLevelWasLoaded at once.</summary>
-		public static void LoadLevel(string name)
+		/// <summary>Engine scenes are not written: loading one, by its build index, destroys the roots not kept and sends OnLevelWasLoaded at once.</summary>
+		public static void LoadLevel(int index)
 		{
-			int index = levels.IndexOf(name);
-			if (index < 0) {
-				levels.Add(name);
-				index = levels.Count;
-			} else {
-				index++;
-			}
-			loadedLevel = index;
-			loadedLevelName = name;
 			PlayerLoop.LoadLevel(index);
-		}
-
-		internal static void ResetLevels()
-		{
-			levels.Clear();
-			loadedLevel = 0;
-			loadedLevelName = "";
 		}
 
 		public static void Quit() { PlayerLoop.RequestQuit(); }

@@ -76,8 +76,9 @@ namespace UnityEngine
 		public AndroidJavaClass(string className) : base(className) { }
 	}
 
+	/// <summary>Attaching the calling thread succeeds (0), as on a device.</summary>
 	public static class AndroidJNI
 	{
-		public static int AttachCurrentThread() { throw new NotSupportedException("No Android here"); }
+		public static int AttachCurrentThread() { return 0; }
 	}
 }

@@ -109,7 +109,6 @@ namespace UnityEngine
 			Time.Reset();
 			Input.Reset();
 			Screen.orientation = ScreenOrientation.Portrait;
-			Application.ResetLevels();
 		}
 
 		private static bool quitSent;
