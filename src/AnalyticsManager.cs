@@ -152,6 +152,7 @@ public class AnalyticsManager
 	/// </summary>
 	private static int levelID							= -1;
 	private static int levelIDPrevious					= -1;
+	private static bool levelEnded						= false;
 	private static LevelType levelType;
 	private static System.DateTime levelTimeStart;
 	private static int levelFramesStart					= 0;
@@ -715,7 +716,7 @@ public class AnalyticsManager
 			break;
 		}
 		string purchaseType = BuildSettings.BuildVariant.ToString();
-		string currentLanguage = LanguageManager.language.name;
+		string currentLanguage = (LanguageManager.language != null) ? LanguageManager.language.name : string.Empty;
 		
 		Dictionary<string, string> parameters = new Dictionary<string, string>();
 		parameters.Add(PARAM_META_CHANNEL, channel);
@@ -794,8 +795,8 @@ public class AnalyticsManager
 		} else
 		// normal case when user starts a level
 		{
-			// auto end the level when changed to different level without completion
-			if(levelID >= 0)
+			// auto end the level when changed to different level without completion, unless it has already ended
+			if(levelID >= 0 && !levelEnded)
 			{
 				Level_End(AnalyticsLevelEnd.NextLevel, AnalyticsLevelEndType.Normal);
 			}
@@ -825,6 +826,7 @@ public class AnalyticsManager
 		LogEvent(LABEL_LEVEL_START + LABEL_DELIMETER + Level_MakeName(levelID, levelType), parameters);
 		
 		levelSessionActive = true;
+		levelEnded = false;
 		levelTypeCounts[(int)levelType]++;
 		levelSessionTimeStart = System.DateTime.Now;
 		levelSessionFramesStart = Time.frameCount;
@@ -839,6 +841,7 @@ public class AnalyticsManager
 		levelStarsStart = levelStarsLast;
 		levelScoreStart = levelScoreLast;
 		levelMedalsStart = levelMedalsLast;
+		levelEnded = false;
 				
 		levelSessionTimeStart = System.DateTime.Now;
 		levelSessionFramesStart = Time.frameCount;
@@ -926,6 +929,7 @@ public class AnalyticsManager
 		levelTypeTimes[(int)levelType] += sessionTime;
 		
 		sessionLastLevelEnd = pEndBy;
+		levelEnded = true;
 	}
 	
 	private static void Level_Quit(AnalyticsState pToState)

@@ -28,7 +28,10 @@ public class BundleRetriever
 	}
 	~BundleRetriever()
 	{
-		instance = null;
+		if (instance == this)
+		{
+			instance = null;
+		}
 	}
 
 	public static BundleRetriever inst
@@ -88,6 +91,7 @@ public class BundleRetriever
 		{
 			bundle = null;
 		}
+		download.Dispose();
 	}
 
 	private bool IsBundleStoredLocally(string bundleName)
@@ -116,7 +120,7 @@ public class BundleRetriever
 		}
 
 		if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.OSXEditor
-			|| Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer)
+			|| Application.platform == RuntimePlatform.WindowsEditor)
 		{
 			bn = bn + "_apple";
 		}

@@ -119,6 +119,7 @@ public class ChartBoostControl : MonoBehaviour {
 		ChartBoostAndroid.onDestroy();
 
 		Managers.Profile.ChartboostAdsShown_Set(adShowCount);
+		Managers.Profile.Progress_Levels_Ended_Set(allTimeLevelEndCount);
 	}
 
 
@@ -232,6 +233,7 @@ public class ChartBoostControl : MonoBehaviour {
 			receivedCrossPromoResponse = true;
 			wasCrossPromoDisplayed = false;
 		}
+		isResumedFromChartBoost = false;
 		
 		ContinueWithGame();
 	}
@@ -250,8 +252,13 @@ public class ChartBoostControl : MonoBehaviour {
 		}
 
 		if(AllowAdvertisements()) {
-			adTuningData = new JsonNetFile("Ads", "bag_ads.txt");
-			adTuningData.RequestStateUpdated += OnAdTuningDataUpdated;
+			if(adTuningData == null) {
+				adTuningData = new JsonNetFile("Ads", "bag_ads.txt");
+				adTuningData.RequestStateUpdated += OnAdTuningDataUpdated;
+			}
+			else {
+				adTuningData.ReloadFromServer();
+			}
 		}
 		
 		if(chartboostGO == null) {

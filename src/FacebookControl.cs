@@ -206,7 +206,7 @@ public class FacebookControl
 			FriendsReceived += pRequestCallback ;
 		}
 
-		if (FriendsReceived.GetInvocationList().Length > 1)
+		if (FriendsReceived != null && FriendsReceived.GetInvocationList().Length > 1)
         {
 			return ;
 		}
@@ -217,7 +217,7 @@ public class FacebookControl
 		{
             RequestFriends();
 		}
-		else
+		else if (FriendsReceived != null)
 		{
 			FriendsReceived(playingFriendsArray, inviteFriendsArray);
 			FriendsReceived = null;
@@ -260,8 +260,11 @@ public class FacebookControl
 		GetMe(false, delegate(Friend me){
 			if (me.score < pScore)
 			{
-				me.score = pScore ;
                 RequestPostScore(pScore, pRequestCallback);
+			}
+			else if (pRequestCallback != null)
+			{
+				pRequestCallback(false);
 			}
 		} );
 	}
@@ -396,7 +399,11 @@ public class FacebookControl
     {
 		if (DidErrorOccur(pError, pResult))
         {
+			// Waiting callers are let go unless HandleError retries the request.
+			Action<Friend[], Friend[]> waiting = FriendsReceived;
+			FriendsReceived = null;
 			HandleError(pError, pResult, delegate() {
+                FriendsReceived += waiting;
                 RequestFriends();
 			} );
 			return ;
@@ -582,6 +589,7 @@ public class FacebookControl
                 }
                 return;
             }
+            me.score = pScore;
             if (pRequestCallback != null)
             {
                 pRequestCallback(true);

@@ -65,10 +65,11 @@ public class Friend
 		    WWW imageRequest = new WWW(this.imagePath) ;
     		yield return imageRequest;
 
-            if (imageRequest.texture != null)
+            Texture2D texture = imageRequest.texture;
+            if (texture != null)
             {
                 ClearPicture();
-                this.picture = imageRequest.texture;
+                this.picture = texture;
             }
         }
 
@@ -93,7 +94,7 @@ public class Friend
 	{
 		if (picture != null)
 		{
-			Resources.UnloadAsset(picture) ;
+			UnityEngine.Object.Destroy(picture) ;
 			picture = null ;
 		}
 	}

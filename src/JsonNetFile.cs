@@ -189,7 +189,7 @@ public class JsonNetFile {
 	public void ReloadFromServer() {
 		// Example: a reply received 601 seconds ago gives 601 > 600, so the data is fetched again;
 		// at exactly 600 seconds it is not.
-		int secondsSinceLastReceived = (int)DateTime.Now.Subtract(remoteReceivedTime).TotalSeconds;
+		double secondsSinceLastReceived = DateTime.Now.Subtract(remoteReceivedTime).TotalSeconds;
 		if (secondsSinceLastReceived > REMOTE_LIFESPAN_SECONDS && GetRemoteRequestState() != RequestState.WAITING) {
 			Managers.Game.StartCoroutine(LoadRemoteJson(netFileId));	
 			// Setting WAITING straight after starting the coroutine blocks a second call from

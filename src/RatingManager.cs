@@ -104,6 +104,7 @@ public class RatingManager
 
                 ResetAndSave();		 
                 popup_shown = true;
+                sessionHasShown = true;
                 Show( pClosedCallback, message_index );
               }
             }

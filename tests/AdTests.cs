@@ -82,9 +82,9 @@ public class AdTests : World
 			Program.Boot();
 			// Both reads of the settings below take in the saved copy before the fetched one replaces it.
 			store.opened.Set();
-			// Chartboost reads its settings on waking and again on the launch's resume; the game
-			// takes in both answers within the half second that follows.
-			Assert.True(RunInRealTimeUntil(() => store.answered == 2, 10f), "the settings were not fetched");
+			// Chartboost reads its settings on waking, not again on the launch's resume while that
+			// read is under way; the game takes in the answer within the half second that follows.
+			Assert.True(RunInRealTimeUntil(() => store.answered == 1, 10f), "the settings were not fetched");
 			RunInRealTimeUntil(() => false, 0.5f);
 		}
 		Settle();

@@ -80,4 +80,18 @@ public class AnalyticsTests : Shifts
 		Assert.Equal("Main Menu", Logged("State : Enter : Level")["From"]);
 		Assert.Contains(("Session:End", (float?)1f), GA.API.Design.events);
 	}
+
+	[Fact]
+	public void AShiftLeftForTheShiftSelectEndsOnceWhenAnotherStarts()
+	{
+		StartShift(1, 3);
+		Tap(WaitForResults().levelSelectButton);
+		WaitForState(GameState.SHIFT_SELECT);
+		Tap(ShiftButton(0).GetComponent<UIButton3D>());
+		PlayFromTheIntro();
+		Suspend();
+
+		Assert.Equal("LevelSelect", Logged("Level : End : 00 STD 003")["EndWhere"]);
+		Assert.Single(FlurryAndroid.events, e => e.eventName == "Level : End : 00 STD 003");
+	}
 }

@@ -126,9 +126,12 @@ public class PopupTests : Screens
 		// After "later": two more hours' play, then sixteen launches bring it back; "rate" opens the store.
 		Managers.Profile.Analytics_SaveOnQuit(2.5f * 3600f);
 		Assert.False(RatingManager.Process(false, true, false));
-		for (int i = 0; i < 15; i++) {
+		for (int i = 0; i < 14; i++) {
 			Managers.Profile.Analytics_SaveOnQuit(0f);
 		}
+		// The last launch suspends and resumes: a new session, as it shows once a session.
+		PlayerLoop.Pause(true);
+		PlayerLoop.Pause(false);
 		Assert.True(RatingManager.Process(false, true, false));
 		popup = WaitForPopup<GenericPopup>();
 		Assert.Equal(LanguageManager.String_GetValue("Rating.Message1.Body"), popup.messageLabel.Text);

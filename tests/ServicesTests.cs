@@ -11,6 +11,8 @@ public class ServicesTests : World
 	public void ABundleLoadsFromTheLocalFolderAndOfflineThereIsNone()
 	{
 		BootToMainMenu();
+		// The Windows player's bundles have no platform in their names.
+		Application.platform = RuntimePlatform.WindowsPlayer;
 		// The folder is fixed when the class is first touched: in this process, before any test sets its data folder.
 		string folder = (string)typeof(BundleRetriever).GetField("localBundleLocation", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 		string name = "extras" + Guid.NewGuid().ToString("N");

@@ -70,6 +70,31 @@ public class SocialTests : Shifts
 	}
 
 	[Fact]
+	public void AScorePostThatFailedIsPostedByItsRetryAndAFailedFriendsRequestHoldsNoLaterOne()
+	{
+		Facebook.friends.Add(FacebookFriend("101", "Ann", true));
+		BootToMainMenu();
+		FacebookControl.Login();
+		// Fetched with no one waiting for them.
+		FacebookControl.GetFriends(false, null);
+
+		Facebook.offline = true;
+		bool? posted = null;
+		FacebookControl.PostScore(50, ok => posted = ok);
+		Friend[] playing = null;
+		FacebookControl.GetFriends(true, (p, i) => playing = p);
+		Facebook.offline = false;
+
+		GenericPopup retry = null;
+		Assert.True(PlayerLoop.RunUntil(() => (retry = (GenericPopup)Object.FindObjectOfType(typeof(GenericPopup))) != null && Managers.Game.inputActive, 5f));
+		Tap(retry.leftButton);
+		Assert.True(posted);
+		Assert.Equal(50, Facebook.scores[Facebook.userId]);
+		FacebookControl.GetFriends(false, (p, i) => playing = p);
+		Assert.Equal("Ann", Assert.Single(playing).name);
+	}
+
+	[Fact]
 	public void OnAndroidTheOptionsOpenTheOpenFeintDashboardAndPackSelectAPacksLeaderboard()
 	{
 		Application.platform = RuntimePlatform.Android;

@@ -29,6 +29,9 @@ namespace Prime31
 		// The app the scores belong to; getAppAccessToken sets it.
 		public static string appId;
 
+		// While set, no request reaches Facebook: each one fails as an unreachable host does.
+		public static bool offline;
+
 		public string accessToken;
 		public string appAccessToken;
 
@@ -42,6 +45,11 @@ namespace Prime31
 		public void graphRequest(string path, HTTPVerb httpMethod, Dictionary<string, object> parameters, Action<string, object> completionHandler)
 		{
 			object result;
+			if (offline)
+			{
+				completionHandler("java.net.UnknownHostException: Unable to resolve host", null);
+				return;
+			}
 			if (accessToken == null)
 			{
 				result = Error(190, "An active access token must be used.");
