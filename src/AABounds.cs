@@ -30,14 +30,14 @@ public class AABounds: MonoBehaviour
         Vector3 boundsCenter = center;
         Vector3 boundsSize = size;
         
-        // eulerAngles.z lies between 0 and 360, so a -90 degree turn shows up as 270. Any angle
-        // other than the four handled ones matches neither branch below and leaves the x and y
-        // size unscaled.
-        int rotationInt = Mathf.RoundToInt(transform.rotation.eulerAngles.z);
+        // eulerAngles.z lies between 0 and 360, so a -90 degree turn shows up as 270, and one just
+        // under 360 rounds to 360, which is 0. Any angle other than the four handled ones matches
+        // neither branch below and leaves the x and y size unscaled.
+        int rotationInt = Mathf.RoundToInt(transform.rotation.eulerAngles.z) % 360;
         Vector3 lossyScale = transform.lossyScale;
 
         // Example at 90 degrees with unit scale: center (1, 2, 0) and size (4, 2, 1) become center
-        // (-2, 1, 0) and size (2, 4, 1); at 270 degrees the center becomes (2, 1, 0).
+        // (-2, 1, 0) and size (2, 4, 1); at 270 degrees the center becomes (2, -1, 0).
         if (rotationInt == 90 || rotationInt == 270)
         {
             // Centers need to be swaped when rotated 90 degrees or 270 degrees.
@@ -55,6 +55,11 @@ public class AABounds: MonoBehaviour
             {
                 boundsCenter.x *= -1f;
             }
+            else
+            {
+                // 270 degrees takes (x, y) to (y, -x).
+                boundsCenter.y *= -1f;
+            }
 
             // Get the rotated Sizes.
             // Sizes also need to be swapped.
@@ -64,13 +69,17 @@ public class AABounds: MonoBehaviour
             // Need to adjust for scale as well.
             boundsSize.x *= lossyScale.y;
             boundsSize.y *= lossyScale.x;
+
+            // The center's axes are swapped too, so each is scaled below by the axis it came from.
+            lossyScale = new Vector3(lossyScale.y, lossyScale.x, lossyScale.z);
         }
 
         if (rotationInt == 0 || rotationInt == 180)
         {
             if (rotationInt == 180)
             {
-                // Inverted Y axis to counteract rotation of texture by 180 degrees.
+                // Inverted X and Y axes to counteract rotation of texture by 180 degrees.
+                boundsCenter.x *= -1f;
                 boundsCenter.y *= -1f;
             }
 

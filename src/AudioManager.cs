@@ -52,6 +52,11 @@ public class AudioManager : MonoBehaviour
 		PLAYING_INTRO
 	}
 	MusicPlayState musicPlayState;
+	/// <summary>
+	/// Counts the crossfades started; one that is no longer the latest stops at its next frame, so its
+	/// final pass cannot stop the music a later one started.
+	/// </summary>
+	int crossfadeCount;
 	SoundInstance[] sfxInstances;
 	/// <summary>
 	/// Static and never reset, so every sound gets a new ID and an old ID no longer matches a slot
@@ -144,6 +149,7 @@ public class AudioManager : MonoBehaviour
 		{
 			sfxInstances[i].audioSource.Stop();
 			sfxInstances[i].userCount = 0;
+			sfxInstances[i].isPaused = false;
 		}
 
 		groupBonusSource.Stop();
@@ -329,6 +335,7 @@ public class AudioManager : MonoBehaviour
 	/// </summary>
 	private IEnumerator CrossfadeMusicTracks(int musicSourceIndex, float crossfadeDuration)
 	{
+		int crossfade = ++crossfadeCount;
 		float crossfadeTimer = 0;
 		float[] initialVolumes = new float[musicSources.Length];
 		for (int i = 0; i < musicSources.Length; i++)
@@ -358,6 +365,10 @@ public class AudioManager : MonoBehaviour
 
 			crossfadeTimer += Time.deltaTime;
 			yield return null;
+			if (crossfade != crossfadeCount)
+			{
+				yield break;
+			}
 		}
 
 		for (int i = 0; i < musicSources.Length; i++)
@@ -493,10 +504,10 @@ public class AudioManager : MonoBehaviour
 		soundInstance.userCount = 1;
 		soundInstance.audioSource.clip = soundClip;
 		soundInstance.audioSource.loop = loop;
-		// Pitch and volume are reset so that settings from the slot's previous sound do not carry
-		// over.
+		// Pitch and volume are reset, the volume to the effects volume, so that settings from the
+		// slot's previous sound do not carry over.
 		soundInstance.audioSource.pitch = 1;
-		soundInstance.audioSource.volume = 1;
+		soundInstance.audioSource.volume = Settings.Audio.sfxVolume;
 		soundInstance.audioSource.Play();
 
 		return soundInstance.instanceID;

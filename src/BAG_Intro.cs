@@ -76,6 +76,8 @@ public class BAG_Intro : MonoBehaviour
 			}
 			else
 			{
+				// No key, so the refresh below leaves this text.
+				shiftLabelValue.key = null;
 				modeNameLabel.Text = "Undefined Mode!";
 			}
 		}

@@ -433,7 +433,7 @@ public class BAG_Options : MonoBehaviour {
 		if(liteUpsellButton == null) { return; }
 		if(liteUpsellAnim != null) { liteUpsellAnim.Stop(); liteUpsellAnim = null; }
 		
-		if(duration == 0 && delay == 0) { liteUpsellButton.transform.position = liteUpsellShowPos; }
+		if(duration == 0 && delay == 0) { liteUpsellButton.transform.localPosition = liteUpsellShowPos; }
 		else { liteUpsellAnim = AnimatePosition.Do(liteUpsellButton.gameObject, EZAnimation.ANIM_MODE.To,	liteUpsellShowPos
 			, EZAnimation.quadraticOut, duration , delay); }
 	}
@@ -443,7 +443,7 @@ public class BAG_Options : MonoBehaviour {
 		if(liteUpsellButton == null) { return; }
 		if(liteUpsellAnim != null) { liteUpsellAnim.Stop(); liteUpsellAnim = null; }
 		
-		if(duration == 0 && delay == 0) { liteUpsellButton.transform.position = liteUpsellHidePos; }
+		if(duration == 0 && delay == 0) { liteUpsellButton.transform.localPosition = liteUpsellHidePos; }
 		else { liteUpsellAnim = AnimatePosition.Do(liteUpsellButton.gameObject, EZAnimation.ANIM_MODE.To,	liteUpsellHidePos
 			, EZAnimation.quadraticOut, duration, delay); }
 	}

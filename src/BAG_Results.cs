@@ -498,6 +498,7 @@ public class BAG_Results : MonoBehaviour
 	
 	public void Hide()
 	{
+		showingResults = false;
 		transform.position = new Vector3(-30, 0, -8);
 	}
 

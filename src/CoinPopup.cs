@@ -51,7 +51,8 @@ public class CoinPopup : Popup
 		}
 		
 		float middleY = topY + (bottomY - topY)*0.5f;
-		messageLabel.transform.localPosition = new Vector3(messageLabel.transform.position.x, middleY, -1.0f);
+		Vector3 middle = messageLabel.transform.parent.InverseTransformPoint(new Vector3(messageLabel.transform.position.x, middleY, messageLabel.transform.position.z));
+		messageLabel.transform.localPosition = new Vector3(middle.x, middle.y, -1.0f);
 		
 		Managers.Audio.PlaySound(   (AudioClip) ResourceManager.commonBundle.RetrieveAsset(DEFAULT_AUDIO)  );
 		

@@ -22,8 +22,8 @@ public class DataManager
 		string[] entries = txt.text.Split(new string[] { "\n" }, System.StringSplitOptions.RemoveEmptyEntries);
 		for (int i = 0; i < entries.Length; ++i)
 		{
-			// Empty cells are dropped, so "a::true" yields only two cells.
-			string[] cells = entries[i].Split(new string[] { ":" }, System.StringSplitOptions.RemoveEmptyEntries);
+			// Empty cells are kept, so "a::true" still yields three cells.
+			string[] cells = entries[i].Split(new string[] { ":" }, System.StringSplitOptions.None);
 			files.Add(new LanguageFileData(cells[0], cells[1], cells[2] == "true"));
 		}
 

@@ -65,10 +65,16 @@ public static class EventManager
 		}
 		// Count is read again on every pass, so a listener added for this kind while events are
 		// being sent is called in the same pass.
-		for (int j = 0; j < listeners[i].Count; j++)
+		List<OnEventDelegate> kindListeners = listeners[i];
+		for (int j = 0; j < kindListeners.Count; j++)
 		{
-			OnEventDelegate functionCall = listeners[i][j];
+			OnEventDelegate functionCall = kindListeners[j];
 			functionCall(evt);
+			// A listener removed during the call moves the later ones down, so this index is read again.
+			if (j < kindListeners.Count && kindListeners[j] != functionCall)
+			{
+				j--;
+			}
 		}
 	}
 }

@@ -1185,6 +1185,7 @@ public static class PopupCatalog {
 				DeviceManager.Android_Buttons_Set(new DeviceManager.AndroidButtonEvent(popup.LeftButton), null, new DeviceManager.AndroidButtonEvent(popup.LeftButton));
 			},
 			pHiddenCallback: delegate(Popup popup) {
+				DeviceManager.Android_Buttons_Restore();
 			},
 			pOkayCallback: null
 		);

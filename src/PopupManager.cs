@@ -280,7 +280,13 @@ public class PopupManager
 	public static void ClearPopupQueue()
 	//-------------------------------------------------------------
 	{
+		// The first entry is the popup on screen: it stays, so that closing it still dequeues it.
+		PopupData shown = queuedPopupData.Count > 0 ? queuedPopupData.Peek() : null;
 		queuedPopupData.Clear();
+		if(shown != null)
+		{
+			queuedPopupData.Enqueue(shown);
+		}
 	}
 
 	//-------------------------------------------------------------

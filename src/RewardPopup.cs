@@ -200,6 +200,7 @@ public class RewardPopup : Popup
 
 		openGlow.transform.localScale = Vector3.one;
 		openGlow.SetColor(Color.white);
+		glow2.gameObject.SetActive(true);
 		
 		if(icon != null)
 			Destroy(icon);

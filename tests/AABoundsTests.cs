@@ -37,4 +37,18 @@ public class AABoundsTests : World
 		aab.transform.position = Vector3.zero;
 		Assert.Equal(new Vector3(-2, 1, 0), aab.GetBounds().center);
 	}
+
+	// A half turn, a three-quarter turn, a quarter turn with uneven scale, and no turn that reads back as just under 360.
+	[Theory]
+	[InlineData(180f, 1f, 1f, 9f, 18f, 4f, 2f)]
+	[InlineData(270f, 1f, 1f, 12f, 19f, 2f, 4f)]
+	[InlineData(90f, 2f, 3f, 4f, 22f, 6f, 8f)]
+	[InlineData(-0.001f, 2f, 3f, 12f, 26f, 8f, 6f)]
+	public void TurnsMoveTheCenterScaledAlongTheObjectsOwnAxes(float z, float sx, float sy, float cx, float cy, float w, float h)
+	{
+		Bounds b = Make(z, new Vector3(sx, sy, 1)).GetBounds();
+
+		Assert.Equal(new Vector3(cx, cy, 0), b.center);
+		Assert.Equal(new Vector3(w, h, 1), b.size);
+	}
 }

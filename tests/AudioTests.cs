@@ -52,4 +52,31 @@ public class AudioTests : Shifts
 		Tap(GameObject.Find("ResumeButton").GetComponent<UIButton>());
 		Assert.True(sound.isPlaying);
 	}
+
+	[Fact]
+	public void MusicStartedWhileAFadeOutRunsKeepsPlaying()
+	{
+		BootToMainMenu();
+		Managers.Audio.StopMusic(1f);
+		Managers.Audio.PlayMusic((AudioClip)ResourceManager.rampageBundle.RetrieveAsset("mus_rampage"));
+		Settle(2f);
+		Assert.NotNull(Playing("mus_rampage"));
+	}
+
+	[Fact]
+	public void EffectsPlayAtTheEffectsVolumeAndALevelLoadFreesAPausedOnesSlot()
+	{
+		BootToMainMenu();
+		Settings.Audio.sfxVolume = 0.5f;
+		Managers.Audio.Mute(false);
+		AudioClip swipe = (AudioClip)ResourceManager.commonBundle.RetrieveAsset("sfx_packs_swipe");
+		Managers.Audio.PauseSound(Managers.Audio.PlaySound(swipe, false, true));
+		Managers.Game.currentShiftPack = Managers.Game.GetShiftPackFromID(1);
+		Managers.Game.LoadShift(0);
+		Settle(2f);
+
+		// Every slot of the pool takes a sound again.
+		for (int i = 0; i < 10; i++) Assert.NotEqual(-1, Managers.Audio.PlaySound(swipe, false, true));
+		Assert.Equal(0.5f, Playing("sfx_packs_swipe").volume);
+	}
 }

@@ -37,4 +37,23 @@ public class EventManagerTests
 
 		Assert.Same(sent, got);
 	}
+
+	[Fact]
+	public void AListenerCanRemoveItselfWhileItsEventIsSent()
+	{
+		List<string> heard = new List<string>();
+		EventManager.OnEventDelegate once = null;
+		once = e => { heard.Add("once"); EventManager.RemoveListener(once, EventKind.EventLevelRetry); };
+		EventManager.OnEventDelegate next = e => heard.Add("next");
+		EventManager.AddListener(once, EventKind.EventLevelRetry);
+		EventManager.AddListener(next, EventKind.EventLevelRetry);
+
+		// The one after it still hears the event; alone, it leaves no listener behind.
+		EventManager.FireEvent(new EventBase(EventKind.EventLevelRetry));
+		EventManager.RemoveListener(next, EventKind.EventLevelRetry);
+		EventManager.AddListener(once, EventKind.EventLevelRetry);
+		EventManager.FireEvent(new EventBase(EventKind.EventLevelRetry));
+
+		Assert.Equal(new[] { "once", "next", "once" }, heard);
+	}
 }

@@ -141,4 +141,38 @@ public class PopupTests : Screens
 		Managers.Profile.Analytics_SaveOnQuit(10f * 3600f);
 		Assert.False(RatingManager.Process(true, true, false));
 	}
+
+	[Fact]
+	public void ClearingTheQueueLeavesTheShownPopupToCloseAndAMovedPopupCentresItsMessage()
+	{
+		BootToMainMenu();
+		PopupCatalog.Popup_Error_Purchase();
+		PopupCatalog.Popup_Error_Purchase();
+		GenericPopup popup = WaitForPopup<GenericPopup>();
+		Vector3 message = popup.messageLabel.transform.localPosition;
+		bool emptied = false;
+		PopupManager.SetQueueEmptyCallback(() => emptied = true);
+		PopupManager.ClearPopupQueue();
+		Tap(popup.leftButton);
+		Settle(1f);
+		Assert.True(emptied);
+		Assert.True(Managers.Gui.popupOverlay.IsHidden());
+
+		popup.transform.position = new Vector3(3f, 2f, -20f);
+		PopupCatalog.Popup_Error_Purchase();
+		WaitForPopup<GenericPopup>();
+		Assert.Equal(message, popup.messageLabel.transform.localPosition);
+	}
+
+	[Fact]
+	public void APurchaseRewardGlowsAfterAStarRewardHidItsGlow()
+	{
+		BootToMainMenu();
+		PopupCatalog.Popup_Reward_PackUnlock(Managers.Game.GetShiftPackFromID(2), RewardType.Stars);
+		PopupCatalog.Popup_Reward_PackUnlock(Managers.Game.GetShiftPackFromID(4), RewardType.Purchase);
+		RewardPopup popup = WaitForPopup<RewardPopup>();
+		Tap(popup.rightButton);
+		Assert.True(PlayerLoop.RunUntil(() => PopupManager.GetPopupQueueLength() == 1 && Managers.Game.inputActive, 5f));
+		Assert.True(popup.glow2.gameObject.activeSelf);
+	}
 }

@@ -40,4 +40,19 @@ public class StartTests : World
 		// Quitting saved the profile, boot counted.
 		Assert.Contains("analyticsBootCount=i:1", File.ReadAllText(Path.Combine(dataPath, "unity-persistent", "profile0.txt")));
 	}
+
+	[Fact]
+	public void ALanguageListLineWithAnEmptyFieldStillLoads()
+	{
+		string root = Resources.root;
+		Directory.CreateDirectory(Path.Combine(dataPath, "Localization"));
+		File.WriteAllText(Path.Combine(dataPath, "Localization", "Config.txt"), "english::true\nfrench:French:\n");
+		Resources.root = dataPath;
+		try { DataManager.Init(); } finally { Resources.root = root; }
+
+		LanguageFileData[] files = LanguageManager.Files_Get();
+		Assert.True(files[0].isDefault);
+		Assert.Equal("French", files[1].languageName);
+		Assert.False(files[1].isDefault);
+	}
 }
