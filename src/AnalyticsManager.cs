@@ -590,7 +590,7 @@ public class AnalyticsManager
 			
 			if(LanguageManager.language != null)
 			{
-				parameters.Add("Language", LanguageManager.language.code);
+				parameters.Add(PARAM_SESSION_LANGUAGE, LanguageManager.language.code);
 			}
 			
 			LogEvent(LABEL_SESSION_END, parameters);
@@ -1284,7 +1284,7 @@ public class AnalyticsManager
 	public static void Frenzy_Upsell_Item(string pItemName)
 	{
 		Dictionary<string, string> parameters = new Dictionary<string, string>();
-		parameters.Add(PARAM_NAME, pItemName.ToString());
+		parameters.Add(PARAM_NAME, pItemName);
 		LogEvent(LABEL_FRENZY_UPSELL_ITEM, parameters);
 	}
 	#endregion

@@ -179,9 +179,7 @@ public class FacebookControl
 	/// </summary>
 	public static bool IsLoggedIn()
 	{
-		bool result = false;
-        result = FacebookAndroid.isSessionValid();
-		return result ;
+        return FacebookAndroid.isSessionValid();
 	}
 
 	/// <summary>

@@ -300,8 +300,8 @@ public class GameCenterControl
         string newPath = "file://" + pPath;
         
         int lastSlashIndex = pPath.LastIndexOf('/')+1;
-        int stringLenght = pPath.LastIndexOf('.') - lastSlashIndex;
-        string id = pPath.Substring(lastSlashIndex, stringLenght);
+        int stringLength = pPath.LastIndexOf('.') - lastSlashIndex;
+        string id = pPath.Substring(lastSlashIndex, stringLength);
         
         if (!profileImagePaths.ContainsKey(id))
         {

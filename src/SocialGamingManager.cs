@@ -322,13 +322,13 @@ public class SocialGamingManager
 
             switch (packID)
             {
-                case 4: // Ultimate Bagger
-                case 5: // Endless Rampage
-                case 6: // Power Surge
-                    leaderboardID = LEADERBOARDS_ENDLESS_IDS[(int)primaryPlatform][packID - 4];
+                case (int)ShiftPackID.BiggestBagger: // Ultimate Bagger
+                case (int)ShiftPackID.EndlessRampage:
+                case (int)ShiftPackID.PowerSurge:
+                    leaderboardID = LEADERBOARDS_ENDLESS_IDS[(int)primaryPlatform][packID - (int)ShiftPackID.BiggestBagger];
                     break;
                     
-                case 8: // Pirate
+                case (int)ShiftPackID.Frenzy: // Pirate
                     leaderboardID = "BAGIT_BOOTY";
                     break;
             }
