@@ -82,12 +82,12 @@ public class AudioManager : MonoBehaviour
 			GameObject go = new GameObject("SFX_Source");
 			go.transform.parent = transform;
 			sfxInstances[i] = new SoundInstance();
-			sfxInstances[i].audioSource = go.AddComponent<AudioSource>() as AudioSource;
+			sfxInstances[i].audioSource = go.AddComponent<AudioSource>();
 		}
 
 		GameObject groupSfxGo = new GameObject("GroupSFX_Source");
 		groupSfxGo.transform.parent = transform;
-		groupBonusSource = groupSfxGo.AddComponent<AudioSource>() as AudioSource;
+		groupBonusSource = groupSfxGo.AddComponent<AudioSource>();
 
 		// Two sources let one fade out while the other fades in.
 		musicSources = new AudioSource[2] { null, null };
@@ -95,7 +95,7 @@ public class AudioManager : MonoBehaviour
 		{
 			GameObject go = new GameObject("Music_Source");
 			go.transform.parent = transform;
-			musicSources[i] = go.AddComponent<AudioSource>() as AudioSource;
+			musicSources[i] = go.AddComponent<AudioSource>();
 		}
 		currentMusicSource = 0;
 		nextMusicSource = 0;

@@ -78,12 +78,11 @@ public class BAG_MainMenu : MonoBehaviour {
 		if (BuildSettings.BuildVariant == HVBuildVariant.Lite || BuildSettings.BuildVariant == HVBuildVariant.AdUnlock) {
 			// Create Lite Text
 			liteText = new GameObject("Lite_Text").AddComponent("SpriteText") as SpriteText;
-			SpriteText t = liteText;
 			
 			liteText.gameObject.layer = LayerMask.NameToLayer("HUD");
 			liteText.renderer.material = Managers.EZGUI.defaultFontMaterial;
 			liteText.SetCharacterSize(1f);
-			t.CharacterSpacing = 1;
+			liteText.CharacterSpacing = 1;
 			
 			liteText.text = "FREE";
 			

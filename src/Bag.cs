@@ -338,7 +338,7 @@ public class Bag : MonoBehaviour {
 			baggingTutorialPanel.BringIn();
 		}
 		
-		SmoothCrash _scrash = (SmoothCrash)SmoothCrash.Do(Managers.Game.currentShift.backgroundGO, new Vector3(0.3f, 0.5f, 0), new Vector3(2f, 1f, 0f), 4.0f, 0.2f);
+		SmoothCrash _scrash = SmoothCrash.Do(Managers.Game.currentShift.backgroundGO, new Vector3(0.3f, 0.5f, 0), new Vector3(2f, 1f, 0f), 4.0f, 0.2f);
 		_scrash.UpdateWhenPaused = false;
 		
 		AnimateRotation _backgroundRotate = AnimateRotation.Do(Managers.Game.currentShift.backgroundGO, EZAnimation.ANIM_MODE.FromTo, new Vector3(0f, 0f, -0.6f), new Vector3(0f, 0f, 0.6f), EZAnimation.sinusInOut, -.6f, 0f);

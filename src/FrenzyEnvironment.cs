@@ -157,7 +157,7 @@ public class FrenzyEnvironment : MonoBehaviour {
 		floorSand.transform.localPosition = floorVisiblePos;
 		// The floor snaps into place and fades from transparent to opaque over 0.4 seconds, while
 		// the waves sink 10 units over 0.5 seconds.
-		FadeSprite.Do((SpriteRoot)floorSand.GetComponent<SpriteBase>(), EZAnimation.ANIM_MODE.FromTo, new Color(1.0f, 1.0f, 1.0f, 0.0f), Color.white, EZAnimation.linear, 0.4f, 0.0f, null, null);
+		FadeSprite.Do(floorSand.GetComponent<SpriteBase>(), EZAnimation.ANIM_MODE.FromTo, new Color(1.0f, 1.0f, 1.0f, 0.0f), Color.white, EZAnimation.linear, 0.4f, 0.0f, null, null);
 		
 		AnimatePosition.Do(foregroundWaveGroup, EZAnimation.ANIM_MODE.By, Vector3.down * 10.0f, EZAnimation.linear, 0.5f, 0.0f, null, null);
 	}

@@ -13,7 +13,7 @@ public class LanguageLocalisePackedSprite : MonoBehaviour
     /// </summary>
     public void Start()
     {
-        SpriteRoot sprite = this.gameObject.GetComponent<SpriteRoot>() as SpriteRoot;
+        SpriteRoot sprite = this.gameObject.GetComponent<SpriteRoot>();
         if(sprite != null)
         {
             LanguageManager.PackedSprite_Set(key, ref sprite);

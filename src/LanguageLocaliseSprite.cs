@@ -13,7 +13,7 @@ public class LanguageLocaliseSprite : MonoBehaviour
 	/// </summary>
 	public void Start()
 	{
-		Sprite sprite = this.gameObject.GetComponent<Sprite>() as Sprite;
+		Sprite sprite = this.gameObject.GetComponent<Sprite>();
 		if(sprite != null)
 		{
 			LanguageManager.Sprite_Set(key, ref sprite);

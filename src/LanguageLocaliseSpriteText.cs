@@ -25,7 +25,7 @@ public class LanguageLocaliseSpriteText : MonoBehaviour, ILanguageRuntimeAsset
 		{
             LanguageManager.Assets_Runtime_Add(this);
 
-            spriteText = this.GetComponent<SpriteText>() as SpriteText;
+            spriteText = this.GetComponent<SpriteText>();
 	        if(spriteText != null)
             {
                 spriteTextLocalPosition = spriteText.transform.localPosition;

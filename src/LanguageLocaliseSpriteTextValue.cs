@@ -18,7 +18,7 @@ public class LanguageLocaliseSpriteTextValue : MonoBehaviour, ILanguageRuntimeAs
 
     public void Refresh()
     {
-        SpriteText spriteText = this.gameObject.GetComponent<SpriteText>() as SpriteText;
+        SpriteText spriteText = this.gameObject.GetComponent<SpriteText>();
         if(spriteText != null)
         {
             string value = LanguageManager.String_TryGetValue(key);

@@ -183,7 +183,7 @@ public class Managers: MonoBehaviour
         GameObject gameObj = new GameObject("Managers");
         // AddComponent runs Awake, which already calls Initialize. The explicit call then returns
         // at once because instance is already this object.
-        Managers m = gameObj.AddComponent<Managers>() as Managers;
+        Managers m = gameObj.AddComponent<Managers>();
         m.Initialize();
     }
     
@@ -332,12 +332,12 @@ public class Managers: MonoBehaviour
         ResourceManager.Init();
         ResourceManager.commonBundle.Load();
         
-        Settings settings = this.gameObject.AddComponent<Settings>() as Settings;
+        Settings settings = this.gameObject.AddComponent<Settings>();
         settings.Setup();
         
         GameObject audioManagerGo = new GameObject("AudioManager");
         audioManagerGo.transform.parent = this.gameObject.transform;
-        audioManager = audioManagerGo.AddComponent<AudioManager>() as AudioManager;
+        audioManager = audioManagerGo.AddComponent<AudioManager>();
 
         // A camera already in the scene is reused; the prefab is spawned only when none is tagged.
         cameraGO = GameObject.FindGameObjectWithTag("Cameras");
@@ -348,30 +348,30 @@ public class Managers: MonoBehaviour
         GameObject ezguiManagerGo = Instantiate(Settings.Gameplay.ezguiManagerPrefab) as GameObject;
         ezguiManagerGo.name = "EZGUIManager";
         ezguiManagerGo.transform.parent = this.gameObject.transform;
-        ezguiManager = ezguiManagerGo.GetComponent<UIManager>() as UIManager;
+        ezguiManager = ezguiManagerGo.GetComponent<UIManager>();
         
         GameObject guiManagerGo = Instantiate(Settings.Gameplay.guiManagerPrefab) as GameObject;
         guiManagerGo.name = "GUIManager";
         guiManagerGo.transform.parent = this.gameObject.transform;
-        guiManager = guiManagerGo.GetComponent<GUIManager>() as GUIManager;
+        guiManager = guiManagerGo.GetComponent<GUIManager>();
         
         GameObject dragManagerGo = Instantiate(Settings.Gameplay.dragManagerPrefab) as GameObject;
         dragManagerGo.name = "DragManager";
         dragManagerGo.transform.parent = this.gameObject.transform;
-        groceryDragManager = dragManagerGo.GetComponent<BAG_GroceryDrag>() as BAG_GroceryDrag;
+        groceryDragManager = dragManagerGo.GetComponent<BAG_GroceryDrag>();
         
         GameObject groupingManagerGo = Instantiate(Settings.Gameplay.groupingManagerPrefab) as GameObject;
         groupingManagerGo.name = "GroupingManager";
         groupingManagerGo.transform.parent = this.gameObject.transform;
-        groupingManager = groupingManagerGo.GetComponent<GroupingManager>() as GroupingManager;
+        groupingManager = groupingManagerGo.GetComponent<GroupingManager>();
 
         GameObject gameManagerGo = new GameObject("GameManager");
         gameManagerGo.transform.parent = this.gameObject.transform;
-        gameManager = gameManagerGo.AddComponent<GameManager>() as GameManager;
+        gameManager = gameManagerGo.AddComponent<GameManager>();
 
         GameObject playerioManagerGo = new GameObject("PlayerIOManager");
         playerioManagerGo.transform.parent = this.gameObject.transform;
-        playerioManager = playerioManagerGo.AddComponent<PlayerIOManager>() as PlayerIOManager;
+        playerioManager = playerioManagerGo.AddComponent<PlayerIOManager>();
         
         // profile is assigned only after the earlier managers are built. Any Managers.Profile call
         // made during those steps would get null through the getter rule above.
@@ -393,7 +393,7 @@ public class Managers: MonoBehaviour
         if (BuildSettings.BuildAdvertising == HVBuildAdvertising.Chartboost) {
             GameObject chartBoostControlGo = new GameObject("ChartBoostControl");
             chartBoostControlGo.transform.parent = this.gameObject.transform;
-            chartBoostManager = chartBoostControlGo.AddComponent<ChartBoostControl>() as ChartBoostControl;
+            chartBoostManager = chartBoostControlGo.AddComponent<ChartBoostControl>();
         }
         
         // The camera and this object survive scene loads, and the child managers go with their
@@ -423,7 +423,7 @@ public class Managers: MonoBehaviour
 
         GameObject playnomicsManagerGo = new GameObject("playnomics");
         playnomicsManagerGo.transform.parent = this.gameObject.transform;
-        playnomicsManager = playnomicsManagerGo.AddComponent<PlaynomicsManager>() as PlaynomicsManager;
+        playnomicsManager = playnomicsManagerGo.AddComponent<PlaynomicsManager>();
     }
     
     /// <summary>
