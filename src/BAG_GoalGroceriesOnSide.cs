@@ -7,7 +7,7 @@ public class BAG_GoalGroceriesOnSide : BAG_Goal {
 	public int maxUprightGroceries;
 
 	public override bool MedalConditionsMet() {
-		int numUprighGroceries = 0;
+		int numUprightGroceries = 0;
 
 		foreach (BAG_Customer customer in Managers.Game.currentShift.customers) {
 			foreach (BagData bagData in customer.customerData.bags) {
@@ -15,12 +15,12 @@ public class BAG_GoalGroceriesOnSide : BAG_Goal {
 					
 					if (groceryToHaveOnSide == GroceryType.ALL) {
 						if (groceryData.orientation == Orientation.NONE) {
-							numUprighGroceries++;
+							numUprightGroceries++;
 						}
 					} else {
 						if (groceryData.groceryType == groceryToHaveOnSide) {
 							if (groceryData.orientation == Orientation.NONE) {
-								numUprighGroceries++;
+								numUprightGroceries++;
 							}
 						}
 					}
@@ -28,7 +28,7 @@ public class BAG_GoalGroceriesOnSide : BAG_Goal {
 			}
 		}
 
-		if (numUprighGroceries > maxUprightGroceries) return false;		
+		if (numUprightGroceries > maxUprightGroceries) return false;		
 		return true;
 	}
 	

@@ -8,7 +8,7 @@ public class BAG_GoalGroceriesSideways : BAG_Goal {
 	public int maxNotSidewayGroceries;
 	
 	public override bool MedalConditionsMet() {
-		int numSidewaysGroceries = 0;
+		int numNotSidewaysGroceries = 0;
 		
 		foreach (BAG_Customer customer in Managers.Game.currentShift.customers) {
 			foreach (BagData bagData in customer.customerData.bags) {
@@ -16,12 +16,12 @@ public class BAG_GoalGroceriesSideways : BAG_Goal {
 					
 					if (groceryToHaveSideway == GroceryType.ALL) {
 						if (groceryData.orientation == Orientation.NONE || groceryData.orientation == Orientation.DOWN) {
-							numSidewaysGroceries++;
+							numNotSidewaysGroceries++;
 						}
 					} else {
 						if (groceryData.groceryType == groceryToHaveSideway) {
 							if (groceryData.orientation == Orientation.NONE || groceryData.orientation == Orientation.DOWN) {
-								numSidewaysGroceries++;
+								numNotSidewaysGroceries++;
 							}
 						}
 					}
@@ -29,7 +29,7 @@ public class BAG_GoalGroceriesSideways : BAG_Goal {
 			}
 		}
 		
-		if (numSidewaysGroceries > maxNotSidewayGroceries) return false;		
+		if (numNotSidewaysGroceries > maxNotSidewayGroceries) return false;		
 		return true;
 	}
 	

@@ -8,7 +8,7 @@ public class BAG_GoalGroceriesUpright : BAG_Goal {
 	public int maxNotUprightGroceries;
 
 	public override bool MedalConditionsMet() {
-		int numNotUprighGroceries = 0;
+		int numNotUprightGroceries = 0;
 		
 		foreach (BAG_Customer customer in Managers.Game.currentShift.customers) {
 			foreach (BagData bagData in customer.customerData.bags) {
@@ -16,12 +16,12 @@ public class BAG_GoalGroceriesUpright : BAG_Goal {
 					
 					if (groceryToHaveUpright == GroceryType.ALL) {
 						if (groceryData.orientation != Orientation.NONE) {
-							numNotUprighGroceries++;
+							numNotUprightGroceries++;
 						}
 					} else {
 						if (groceryData.groceryType == groceryToHaveUpright) {
 							if (groceryData.orientation != Orientation.NONE) {
-								numNotUprighGroceries++;
+								numNotUprightGroceries++;
 							}
 						}
 					}
@@ -29,7 +29,7 @@ public class BAG_GoalGroceriesUpright : BAG_Goal {
 			}
 		}
 		
-		if (numNotUprighGroceries > maxNotUprightGroceries) return false;		
+		if (numNotUprightGroceries > maxNotUprightGroceries) return false;		
 		return true;
 	}
 	

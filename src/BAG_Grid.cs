@@ -98,12 +98,12 @@ public class BAG_Grid : MonoBehaviour{
 
 		// Populate the Grid object with the new Grocery arrangement
 		SyncGridRepresentations();
-		List<GroceryData> bagded = bag.bagData.groceries;
-		for(int i = 0; i < bagded.Count; i++) {
+		List<GroceryData> bagged = bag.bagData.groceries;
+		for(int i = 0; i < bagged.Count; i++) {
 			if(Managers.Game.currentShift.gameplayState == GameplayState.BAGCHECK){
-				bagded[i].owner.GetRendererBounds(out _temp_bounds);	
+				bagged[i].owner.GetRendererBounds(out _temp_bounds);	
 			}else{
-				bagded[i].owner.GetColliderBounds(ref _temp_bounds);	
+				bagged[i].owner.GetColliderBounds(ref _temp_bounds);	
 			}
 			
 			Vector3 boundsMin = _transform.InverseTransformPoint(_temp_bounds.min);
@@ -112,23 +112,23 @@ public class BAG_Grid : MonoBehaviour{
 			int locationX = Mathf.FloorToInt(boundsMin.x+0.1f);
 			int locationY = Mathf.FloorToInt(boundsMin.y+0.1f);
 			
-			int sizeX = bagded[i].GetShapeHeight();
-			int sizeY = bagded[i].GetShapeWidth();
+			int sizeY = bagged[i].GetShapeHeight();
+			int sizeX = bagged[i].GetShapeWidth();
 			
-			for (int y = locationY; y < locationY + sizeX; y++) {
-				for (int x = locationX; x < locationX + sizeY; x++) {
+			for (int y = locationY; y < locationY + sizeY; y++) {
+				for (int x = locationX; x < locationX + sizeX; x++) {
 					int relativeX = x - locationX;
 					int relativeY = y - locationY;
 			
-					if (bagded[i].GetShapeValue(relativeX, relativeY) == 1 &&
+					if (bagged[i].GetShapeValue(relativeX, relativeY) == 1 &&
 					    x >= 0 && y >= 0 && x < grid.GetLength(0) && y < grid.GetLength(1)
 					    ) {
-						if(Managers.GroceryDrag.draggedGrocery != null && Managers.GroceryDrag.draggedGrocery == bagded[i].owner){
+						if(Managers.GroceryDrag.draggedGrocery != null && Managers.GroceryDrag.draggedGrocery == bagged[i].owner){
 							if(grid[x,y]==null){
-							   	grid[x,y] = bagded[i].owner;
+							   	grid[x,y] = bagged[i].owner;
 							}
 						}else{
-							grid[x,y] = bagded[i].owner;
+							grid[x,y] = bagged[i].owner;
 						}
 					}
 				}
@@ -491,16 +491,16 @@ public class BAG_Grid : MonoBehaviour{
 
 	public void CheckGroupings() {
 		Dictionary<BAG_Grocery, List<BAG_Grocery>> neighbors = new Dictionary<BAG_Grocery, List<BAG_Grocery>>();
-		List<GroceryData> bagges = bag.bagData.groceries;
+		List<GroceryData> bagged = bag.bagData.groceries;
 
 		// Populate the neighbors adjacency list
-		for(int i = 0; i < bagges.Count; i++) {
+		for(int i = 0; i < bagged.Count; i++) {
 			if(Managers.Game.currentShift.gameplayState == GameplayState.BAGCHECK && Managers.Game.currentShift.nemesisManager != null){
-				neighbors.Add( bagges[i].owner, bagges[i].owner.touchingGroceries );
+				neighbors.Add( bagged[i].owner, bagged[i].owner.touchingGroceries );
 			}else{
 				List<BAG_Grocery> temp = new List<BAG_Grocery>();
-				GetNeighbors(bagges[i].owner, ref temp, false);
-				neighbors.Add( bagges[i].owner, temp );
+				GetNeighbors(bagged[i].owner, ref temp, false);
+				neighbors.Add( bagged[i].owner, temp );
 			}
 		}
 		

@@ -101,9 +101,9 @@ public class FrenzyIntro : MonoBehaviour
 		buttonLocalPos.x = nextButtonPoint.x + 0.5f;
 		tutorialButton.transform.localPosition = buttonLocalPos;
 		
-		Vector3 lbLocalPos = headerTransform.localPosition;
-		lbLocalPos.x = -6.0f;
-		headerTransform.localPosition = lbLocalPos;
+		Vector3 headerLocalPos = headerTransform.localPosition;
+		headerLocalPos.x = -6.0f;
+		headerTransform.localPosition = headerLocalPos;
 	}
 	
 	private void AddCurrencyUI()

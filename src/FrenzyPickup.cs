@@ -75,10 +75,10 @@ public class FrenzyPickup : MonoBehaviour
 		float deltaTime = rotationSpeed * Time.deltaTime;
 		if (isForTutorial)
 		{
-			float fixedDeltaTime = Time.realtimeSinceStartup;
-			float tempDeltaTime = fixedDeltaTime - lastTime;
-			lastTime = fixedDeltaTime;
-			deltaTime = rotationSpeed * tempDeltaTime;
+			float realTime = Time.realtimeSinceStartup;
+			float realDeltaTime = realTime - lastTime;
+			lastTime = realTime;
+			deltaTime = rotationSpeed * realDeltaTime;
 		}
 		transform.Rotate(transform.InverseTransformDirection(Vector3.up), deltaTime);
 		

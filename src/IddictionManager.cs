@@ -75,7 +75,7 @@ public class IddictionManager
         {
             // The time is stamped and the counter zeroed together, so another display needs both a
             // fresh 24 hours and LEVELS_COMPLETED more wins.
-            Managers.Profile.Iddicition_LastDisplayTime_Set(DateTime.Now);
+            Managers.Profile.Iddiction_LastDisplayTime_Set(DateTime.Now);
             levelsCompletedSuccessfully = 0;
         }
     }

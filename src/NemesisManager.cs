@@ -111,9 +111,9 @@ public class NemesisManager : MonoBehaviour
 
 	private void OnGameplayFinished(EventBase evt)
 	{
-		bool	failure = (bool)evt.userInfo;
+		bool	success = (bool)evt.userInfo;
 
-		if( failure == false )
+		if( success == false )
 		{
 			BAG_Goal	goal = Managers.Game.currentShift.failureCondition;
 

@@ -237,9 +237,9 @@ public class Profile
 	{
 		string goName=string.Empty;
 		string message=string.Empty;		
-		goName=((int)pType==(int)CantProgressPopUpType.Medals)?"StarIcon":"MedalIcon";
+		goName=(pType==CantProgressPopUpType.Medals)?"StarIcon":"MedalIcon";
 		int haveCount=0;
-		if((int)pType==(int)CantProgressPopUpType.Medals)
+		if(pType==CantProgressPopUpType.Medals)
 		{	
 			haveCount=GetTotalMedalsEarned();
 		}else
@@ -249,9 +249,9 @@ public class Profile
 		int needCount=pCount-haveCount;		
 		message=LanguageManager.String_TryGetValue(CANT_PROGRESS_MESSAGE);
 		message=message.Replace("<HOWMANY>",needCount.ToString());
-		message=message.Replace("<WHAT>",((int)pType==(int)CantProgressPopUpType.Medals)?LanguageManager.String_TryGetValue("Popup.CantProgress.Medals"):LanguageManager.String_TryGetValue("Popup.CantProgress.Stars"));
+		message=message.Replace("<WHAT>",(pType==CantProgressPopUpType.Medals)?LanguageManager.String_TryGetValue("Popup.CantProgress.Medals"):LanguageManager.String_TryGetValue("Popup.CantProgress.Stars"));
 		PopupManager.PopUp_Show_Generic(
-			LanguageManager.String_TryGetValue(CANT_PROGRESS_TITLE).Replace("<WHAT>",((int)pType==(int)CantProgressPopUpType.Medals)?LanguageManager.String_TryGetValue("Popup.CantProgress.Medals"):LanguageManager.String_TryGetValue("Popup.CantProgress.Stars")),
+			LanguageManager.String_TryGetValue(CANT_PROGRESS_TITLE).Replace("<WHAT>",(pType==CantProgressPopUpType.Medals)?LanguageManager.String_TryGetValue("Popup.CantProgress.Medals"):LanguageManager.String_TryGetValue("Popup.CantProgress.Stars")),
 		    Resources.Load("Common/Icons/ui_packs_lock") as GameObject, 
 			Vector3.one, 
 			Vector3.zero, 
@@ -467,7 +467,7 @@ public class Profile
 		return pDisplayTime;
 	}
 	
-	public void Iddicition_LastDisplayTime_Set(System.DateTime displayTime)
+	public void Iddiction_LastDisplayTime_Set(System.DateTime displayTime)
 	{		
 		saveData.SetInt(IDDICTION_TIME_YEAR,displayTime.Year);
 		saveData.SetInt(IDDICTION_TIME_MONTH,displayTime.Month);

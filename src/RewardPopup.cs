@@ -51,7 +51,7 @@ public class RewardPopup : Popup
 		{
 			if(touch.phase == TouchPhase.Began)
 			{
-				if(IsTouchingPullArea((Vector3)touch.position))
+				if(IsTouchingPullArea(touch.position))
 				{
 					draggingRibbon = true;
 					prevPos = touch.position;
@@ -61,7 +61,7 @@ public class RewardPopup : Popup
 			{
 				if(draggingRibbon && !didUnwrap)
 				{
-					UpdateRibbon((Vector3)touch.position);
+					UpdateRibbon(touch.position);
 				}
 			}
 			else if(touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
@@ -106,7 +106,7 @@ public class RewardPopup : Popup
 	private IEnumerator UnwrapGift()
 	{
 		// Rib ribbon up
-		EZAnimation.ANIM_MODE linear = EZAnimation.ANIM_MODE.To;
+		EZAnimation.ANIM_MODE toMode = EZAnimation.ANIM_MODE.To;
 		AnimatePosition.Do(rightRibbon.gameObject, EZAnimation.ANIM_MODE.FromTo, pullOffset * 2, new EZAnimation.Interpolator(EZAnimation.circOut), 0.5f, 0.0f, null, null);
 
 		// Shove bow down
@@ -119,26 +119,26 @@ public class RewardPopup : Popup
 		Color fadeColor = new Color(1, 1, 1, 0f);
 
 		// Fade out ribbons
-		FadeSprite.Do(rightRibbon, linear, fadeColor, new EZAnimation.Interpolator(EZAnimation.linear), 0.3f, 0.0f, null, null);
-		FadeSprite.Do(leftRibbon, linear, fadeColor, new EZAnimation.Interpolator(EZAnimation.linear), 0.3f, 0.0f, null, null);
-		FadeSprite.Do(bowCenter, linear, fadeColor, new EZAnimation.Interpolator(EZAnimation.linear), 0.3f, 0.0f, null, null);
-		FadeSprite.Do(bow1, linear, fadeColor, new EZAnimation.Interpolator(EZAnimation.linear), 0.3f, 0.0f, null, null);
-		FadeSprite.Do(bow2, linear, fadeColor, new EZAnimation.Interpolator(EZAnimation.linear), 0.3f, 0.0f, null, null);
-		FadeSprite.Do(horizontalRibbon, linear, fadeColor, new EZAnimation.Interpolator(EZAnimation.linear), 0.3f, 0.0f, null, null);
-		FadeSprite.Do(verticalRibbon, linear, fadeColor, new EZAnimation.Interpolator(EZAnimation.linear), 0.3f, 0.0f, null, null);
+		FadeSprite.Do(rightRibbon, toMode, fadeColor, new EZAnimation.Interpolator(EZAnimation.linear), 0.3f, 0.0f, null, null);
+		FadeSprite.Do(leftRibbon, toMode, fadeColor, new EZAnimation.Interpolator(EZAnimation.linear), 0.3f, 0.0f, null, null);
+		FadeSprite.Do(bowCenter, toMode, fadeColor, new EZAnimation.Interpolator(EZAnimation.linear), 0.3f, 0.0f, null, null);
+		FadeSprite.Do(bow1, toMode, fadeColor, new EZAnimation.Interpolator(EZAnimation.linear), 0.3f, 0.0f, null, null);
+		FadeSprite.Do(bow2, toMode, fadeColor, new EZAnimation.Interpolator(EZAnimation.linear), 0.3f, 0.0f, null, null);
+		FadeSprite.Do(horizontalRibbon, toMode, fadeColor, new EZAnimation.Interpolator(EZAnimation.linear), 0.3f, 0.0f, null, null);
+		FadeSprite.Do(verticalRibbon, toMode, fadeColor, new EZAnimation.Interpolator(EZAnimation.linear), 0.3f, 0.0f, null, null);
 
 		// Expand giftbox
-		AnimateScale.Do(giftbox, linear, Vector3.one * 4, new EZAnimation.Interpolator(EZAnimation.circOut), 0.5f, 0.2f, null, null);
+		AnimateScale.Do(giftbox, toMode, Vector3.one * 4, new EZAnimation.Interpolator(EZAnimation.circOut), 0.5f, 0.2f, null, null);
 
 		// Rotate gift box
 		AnimateRotation.Do(giftbox, EZAnimation.ANIM_MODE.By, giftbox.transform.rotation.eulerAngles, giftbox.transform.rotation.eulerAngles + new Vector3(0f, 0f, 40f), new EZAnimation.Interpolator(EZAnimation.linear), 0.5f, 0.2f, null, null);
 
 		// Open glow
-		AnimateScale.Do(openGlow.gameObject, linear, Vector3.one * 28, new EZAnimation.Interpolator(EZAnimation.linear), 0.5f, 0.2f, null, null);
-		FadeSprite.Do(openGlow, linear, fadeColor, new EZAnimation.Interpolator(EZAnimation.linear), 0.2f, 0.9f, null, null);
+		AnimateScale.Do(openGlow.gameObject, toMode, Vector3.one * 28, new EZAnimation.Interpolator(EZAnimation.linear), 0.5f, 0.2f, null, null);
+		FadeSprite.Do(openGlow, toMode, fadeColor, new EZAnimation.Interpolator(EZAnimation.linear), 0.2f, 0.9f, null, null);
 		
 		// Remove gift box
-		FadeMaterial.Do(giftboxMesh .sharedMaterial, linear, fadeColor, new EZAnimation.Interpolator(EZAnimation.linear), 0.3f, 0.3f, null, null);
+		FadeMaterial.Do(giftboxMesh .sharedMaterial, toMode, fadeColor, new EZAnimation.Interpolator(EZAnimation.linear), 0.3f, 0.3f, null, null);
 
 		// Background glow
 		backgroundGlow.BringIn();

@@ -263,11 +263,11 @@ public class PurchaseTests : Shifts
 		Assert.True(Managers.Profile.Iddiction_LastDisplayTime_Get() > DateTime.Now.AddHours(-2));
 
 		// Within a day of the last showing, four new wins are not enough; after it they are.
-		Managers.Profile.Iddicition_LastDisplayTime_Set(DateTime.Now.AddHours(-23));
+		Managers.Profile.Iddiction_LastDisplayTime_Set(DateTime.Now.AddHours(-23));
 		for (int i = 0; i < 4; i++) IddictionManager.Event_Level_Success();
 		IddictionManager.DisplayPromotion();
 		Assert.True(Managers.Profile.Iddiction_LastDisplayTime_Get() < DateTime.Now.AddHours(-22));
-		Managers.Profile.Iddicition_LastDisplayTime_Set(DateTime.Now.AddHours(-25));
+		Managers.Profile.Iddiction_LastDisplayTime_Set(DateTime.Now.AddHours(-25));
 		IddictionManager.DisplayPromotion();
 		Assert.True(Managers.Profile.Iddiction_LastDisplayTime_Get() > DateTime.Now.AddHours(-2));
 	}
