@@ -552,11 +552,11 @@ public class BAG_PackSelect : MonoBehaviour
 			// IAP unlock for this specific pack
 			PopupCatalog.Popup_IAP_Upsell();
 		}
-		else if (pSelectedPack.id == 2)
+		else if (pSelectedPack.id == (int)ShiftPackID.Rampage)
 		{
 			PopupCatalog.Popup_IAP_RampageLocked(starsRequired);
 		}
-		else if (pSelectedPack.id == 3)
+		else if (pSelectedPack.id == (int)ShiftPackID.Puzzle)
 		{
 			PopupCatalog.Popup_IAP_PuzzleLocked(starsRequired);
 		}
@@ -574,28 +574,28 @@ public class BAG_PackSelect : MonoBehaviour
 		int medalsRequired = pSelectedPack.medalsToUnlock - Managers.Profile.GetTotalMedalsEarned();
 		switch (pSelectedPack.id)
 		{
-		case 2:
+		case (int)ShiftPackID.Rampage:
 			PopupCatalog.Popup_PackUnlock_RampageLocked(starsRequired);
 			break;
-		case 3:
+		case (int)ShiftPackID.Puzzle:
 			PopupCatalog.Popup_PackUnlock_PuzzleLocked(starsRequired);
 			break;
-		case 4:
+		case (int)ShiftPackID.BiggestBagger:
 			PopupCatalog.Popup_PackUnlock_UltimateBaggerLocked(medalsRequired);
 			break;
-		case 5:
+		case (int)ShiftPackID.EndlessRampage:
 			PopupCatalog.Popup_PackUnlock_EndlessRampageLocked(medalsRequired);
 			break;
-		case 6:
+		case (int)ShiftPackID.PowerSurge:
 			PopupCatalog.Popup_PackUnlock_PowerSurgeLocked(medalsRequired);
 			break;
-		case 7:
+		case (int)ShiftPackID.Frankenfizzy:
 			PopupCatalog.Popup_PackUnlock_FrankenfizzyLocked(starsRequired);
 			break;
-		case 9:
+		case (int)ShiftPackID.BalancedBreakfast:
 			PopupCatalog.Popup_PackUnlock_BalancedBreakfastLocked(starsRequired);
 			break;
-		case 10:
+		case (int)ShiftPackID.FoodFight:
 			PopupCatalog.Popup_PackUnlock_FoodFightLocked(starsRequired);
 			break;
 		}
@@ -633,13 +633,13 @@ public class BAG_PackSelect : MonoBehaviour
 			AnalyticsManager.AnalyticsLite analyticsLite = AnalyticsManager.AnalyticsLite.PackSelectUpsellIcon;
 			switch(selectedPack.id)
 			{
-			case 4:
+			case (int)ShiftPackID.BiggestBagger:
 				analyticsLite = AnalyticsManager.AnalyticsLite.PackSelectUltimateBagger;
 				break;
-			case 5:
+			case (int)ShiftPackID.EndlessRampage:
 				analyticsLite = AnalyticsManager.AnalyticsLite.PackSelectEndlessRampage;
 				break;
-			case 6:
+			case (int)ShiftPackID.PowerSurge:
 				analyticsLite = AnalyticsManager.AnalyticsLite.PackSelectPowerSurge;
 				break;
 			}
@@ -656,27 +656,27 @@ public class BAG_PackSelect : MonoBehaviour
 				PopupCatalog.Popup_Lite_Upsell(AnalyticsManager.AnalyticsLite.PackSelectUpsellIcon);
 			}
 		}
-		else if (selectedPack.id == 2)
+		else if (selectedPack.id == (int)ShiftPackID.Rampage)
 		{
 			int starsRequired = selectedPack.starsToUnlock - Managers.Profile.GetTotalStarsEarned();
 			PopupCatalog.Popup_Lite_RampageLocked(starsRequired);
 		}
-		else if (selectedPack.id == 3)
+		else if (selectedPack.id == (int)ShiftPackID.Puzzle)
 		{
 			int starsRequired = selectedPack.starsToUnlock - Managers.Profile.GetTotalStarsEarned();
 			PopupCatalog.Popup_Lite_PuzzleLocked(starsRequired);
 		}
-		else if (selectedPack.id == 7)
+		else if (selectedPack.id == (int)ShiftPackID.Frankenfizzy)
 		{
 			int starsRequired = selectedPack.starsToUnlock - Managers.Profile.GetTotalStarsEarned();
 			PopupCatalog.Popup_Lite_FrankenfizzyLocked(starsRequired);
 		}
-		else if (selectedPack.id == 9)
+		else if (selectedPack.id == (int)ShiftPackID.BalancedBreakfast)
 		{
 			int starsRequired = selectedPack.starsToUnlock - Managers.Profile.GetTotalStarsEarned();
 			PopupCatalog.Popup_Lite_BalancedBreakfastLocked(starsRequired);
 		}
-		else if (selectedPack.id == 10)
+		else if (selectedPack.id == (int)ShiftPackID.FoodFight)
 		{
 			int starsRequired = selectedPack.starsToUnlock - Managers.Profile.GetTotalStarsEarned();
 			PopupCatalog.Popup_Lite_FoodFightLocked(starsRequired);
@@ -770,13 +770,13 @@ public class BAG_PackSelect : MonoBehaviour
 				AnalyticsManager.AnalyticsButtonEvent analyticsEvent = AnalyticsManager.AnalyticsButtonEvent.GameCenterUltimateBagger;
 				switch (packSelectIcon.GetPack().id)
 				{
-				case 4:
+				case (int)ShiftPackID.BiggestBagger:
 					analyticsEvent = AnalyticsManager.AnalyticsButtonEvent.GameCenterUltimateBagger;
 					break;
-				case 5:
+				case (int)ShiftPackID.EndlessRampage:
 					analyticsEvent = AnalyticsManager.AnalyticsButtonEvent.GameCenterEndlessRampage;
 					break;
-				case 6:
+				case (int)ShiftPackID.PowerSurge:
 					analyticsEvent = AnalyticsManager.AnalyticsButtonEvent.GameCenterPowerSurge;
 					break;
 				}

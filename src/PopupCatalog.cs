@@ -102,7 +102,7 @@ public static class PopupCatalog {
 	
 	public static void Popup_Reward_LevelRowUnlock (ShiftData pFirstLevelInRow) {
 		int levelIndex = pFirstLevelInRow.index;
-		int rowIndex = levelIndex / 4;
+		int rowIndex = levelIndex / ShiftPack.SHIFTS_PER_ROW;
 		ShiftPack pack = pFirstLevelInRow.shiftPack;
 		
 		GameObject packArt = pack.packTypePrefab;
