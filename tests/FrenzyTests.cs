@@ -38,7 +38,7 @@ public class FrenzyTests : Shifts
 		Restart();
 		OpenFrenzyIntro();
 		Tap(Intro.backButton);
-		Screens.WaitForState(GameState.MAIN_MENU);
+		WaitForState(GameState.MAIN_MENU);
 		Assert.Null(FrenzyMode.inst);
 		Assert.Empty(PlayerLoop.Errors);
 	}
@@ -135,8 +135,7 @@ public class FrenzyTests : Shifts
 		// A round's score passes Bob's.
 		Tap(Intro.nextButton);
 		Assert.True(PlayerLoop.RunUntil(() => Shift.gameplayState == GameplayState.PLACEMENT, 10f), "the round did not start");
-		BAG_Grocery g = NextOnBelt();
-		Bag(g, 0, 0);
+		Bag(NextOnBelt(), 0, 0);
 		BAG_Results results = WaitForResults();
 		Assert.True(Shift.starGoal.goalValue > 2);
 		Assert.Equal(new[] { "Ann", Prime31.Facebook.userName, "Bob", "Cy" }, Names());

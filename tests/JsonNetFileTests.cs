@@ -28,7 +28,7 @@ public class JsonNetFileTests : World
 	[Fact]
 	public void TypedGettersConvertWhatTheyCanAndDefaultTheRest()
 	{
-		JsonNetFile file = new JsonNetFile("TestData/layers");
+		JsonNetFile file = new JsonNetFile("TestData/typed-values");
 
 		Assert.Equal(2, file.GetIntValue("fraction"));
 		Assert.Equal(2.9, file.GetDoubleValue("fraction"));

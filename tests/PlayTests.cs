@@ -96,8 +96,7 @@ public class PlayTests : Shifts
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(at, g._transform.position);
 
-		GameObject resume = GameObject.Find("ResumeButton");
-		Tap(resume.GetComponent<UIButton>());
+		Tap(GameObject.Find("ResumeButton").GetComponent<UIButton>());
 		PlayerLoop.RunFor(1f);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.NotEqual(at, g._transform.position);

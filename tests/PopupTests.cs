@@ -14,8 +14,7 @@ public class PopupTests : Screens
 	/// <summary>Drags the reward's ribbon down with one finger put on its upper part, as far as its pull asks.</summary>
 	static void PullRibbon(RewardPopup popup)
 	{
-		Vector3 s = Camera.main.WorldToScreenPoint(popup.pullCollider.transform.position + new Vector3(0f, 0.5f, 0f));
-		Vector2 at = new Vector2(s.x, s.y);
+		Vector2 at = Camera.main.WorldToScreenPoint(popup.pullCollider.transform.position + new Vector3(0f, 0.5f, 0f));
 		Input.SetTouches(new Touch { phase = TouchPhase.Began, position = at });
 		PlayerLoop.Frame();
 		for (int i = 1; i <= 5; i++) {

@@ -47,7 +47,7 @@ public class ProfileTests : Screens
 		ShiftPack standard = Managers.Game.shiftPacks[0];
 		Assert.True(standard.IsShiftUnlocked(0));
 		Assert.False(standard.IsShiftUnlocked(1));
-		for (int i = 0; i < 4; i++) {
+		for (int i = 0; i < ShiftPack.SHIFTS_PER_ROW; i++) {
 			standard.shifts[i].successfulPlaythroughs = 1;
 			standard.shifts[i].starsEarned = 1;
 		}

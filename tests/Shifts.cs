@@ -43,8 +43,7 @@ public abstract class Shifts : Screens
 
 	private static Vector2 Screen(Vector3 world)
 	{
-		Vector3 s = Camera.main.WorldToScreenPoint(world);
-		return new Vector2(s.x, s.y);
+		return Camera.main.WorldToScreenPoint(world);
 	}
 
 	private static void Touch(TouchPhase phase, Vector3 world)

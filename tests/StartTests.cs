@@ -19,7 +19,7 @@ public class StartTests : World
 		Assert.NotNull(Camera.main);
 		Assert.Equal("EN", LanguageManager.language.code);
 		Assert.Equal(1, Managers.Profile.Analytics_BootCount());
-		Assert.Equal(10, Managers.Game.shiftPacks.Length + 1);
+		Assert.Equal(9, Managers.Game.shiftPacks.Length);
 		Assert.Empty(PlayerLoop.Errors);
 	}
 
